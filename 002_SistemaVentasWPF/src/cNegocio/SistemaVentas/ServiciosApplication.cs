@@ -1,0 +1,10 @@
+namespace SistemaVentasWPF.cNegocio.SistemaVentas
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class ServiciosApplication
+    {
+         
+    }
+}
