@@ -5,17 +5,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using SistemaVentasWPF.Domain.SistemaVentas.Dto;
-using SistemaVentasWPF.cNegocio.Sesion;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
 using SistemaVentasWPF.cNegocio.SistemaVentas;
-using SistemaVentasWPF.View.cView;
 using SistemaVentasWPF.cNegocio;
 using SistemaVentasWPF.ViewModel.observables;
 using SistemaVentasWPF.cNegocio.SistemaVentas.helpers;
 using System.Linq.Expressions;
 using SistemaVentasWPF.View.Modal;
-using SistemaVentasWPF.cNegocio.PaginationLogic;
 
 
 

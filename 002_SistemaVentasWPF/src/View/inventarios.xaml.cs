@@ -3,7 +3,6 @@ using SistemaVentasWPF.cNegocio;
 using SistemaVentasWPF.cNegocio.SistemaVentas;
 using SistemaVentasWPF.cNegocio.Servicios;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
-using SistemaVentasWPF.Pruebas;
 using SistemaVentasWPF.Properties;
 using SistemaVentasWPF.View.Modal;
 using SistemaVentasWPF.ViewModel;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using SistemaVentasWPF.cNegocio;
-using SistemaVentasWPF.cNegocio.Sesion;
 using SistemaVentasWPF.cNegocio.SistemaVentas;
 using SistemaVentasWPF.View.ReportesControles;
 

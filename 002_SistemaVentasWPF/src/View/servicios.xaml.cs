@@ -1,11 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using SistemaVentasWPF.cNegocio;
-using SistemaVentasWPF.cNegocio.Sesion;
-using SistemaVentasWPF.Domain.SistemaVentas.Dto;
 using SistemaVentasWPF.cNegocio.SistemaVentas;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
-using SistemaVentasWPF.View.cView;
 using SistemaVentasWPF.cNegocio.SistemaVentas.helpers;
 
 namespace SistemaVentasWPF.View

@@ -10,7 +10,6 @@ using SistemaVentasWPF.cNegocio.SistemaVentas;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
 using SistemaVentasWPF.ViewModel;
 using SistemaVentasWPF.View.Modal;
-using SistemaVentasWPF.cNegocio.Extras;
 namespace SistemaVentasWPF.View
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using SistemaVentasWPF.View.Pantallas;
 using System.Reflection.Emit;
 using System.Windows.Controls;
 

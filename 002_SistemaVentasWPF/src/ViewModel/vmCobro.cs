@@ -1,11 +1,8 @@
 using Newtonsoft.Json.Linq;
 using SistemaVentasWPF.cNegocio;
-using SistemaVentasWPF.cNegocio.Bd;
 using SistemaVentasWPF.cNegocio.Servicios;
-using SistemaVentasWPF.Domain.PuntoVenta.Contexts;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
 using SistemaVentasWPF.Properties;
-using SistemaVentasWPF.util;
 using SistemaVentasWPF.View;
 using SistemaVentasWPF.View.Modal;
 using System;

@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using SistemaVentasWPF.cNegocio.SistemaVentas;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
 using SistemaVentasWPF.Domain.SistemaVentas.EF.Procedimientos;
-using SistemaVentasWPF.util;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using SistemaVentasWPF.cNegocio.SistemaVentas.ControlesImpresionPdf;
 using SistemaVentasWPF.View.Modal;
 using System;
 using System.Linq;

@@ -48,10 +48,8 @@ namespace SistemaVentasWPF.View.ConfiguracionControles
             vmConfiguracionSivetel.Guardar();
         }
 
-        private void PasswordBox_KeyDown(object sender, KeyEventArgs e)
+        private void PasswordBox_KeyUp(object sender, KeyEventArgs e)
         {
-            // KeyDown fires before the key's character is added, so the password copied here
-            // leaves out the latest key.
             var password = (PasswordBox)sender;
             vmConfiguracionSivetel.Contrasena = password.Password;
         }

@@ -1,7 +1,6 @@
 using SistemaVentasWPF.cNegocio.SistemaVentas;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
 using SistemaVentasWPF.Domain.SistemaVentas.EF.Procedimientos;
-using SistemaVentasWPF.View.Vistas.Trabajo;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;

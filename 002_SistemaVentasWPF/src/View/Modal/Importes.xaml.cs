@@ -1,8 +1,6 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using SistemaVentasWPF.cPresentacion;
-using SistemaVentasWPF.View.Usercontrol;
 using SistemaVentasWPF.ViewModel.Modal;
 
 namespace SistemaVentasWPF.View.Modal

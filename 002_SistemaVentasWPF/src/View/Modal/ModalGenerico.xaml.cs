@@ -1,148 +1,135 @@
-using System;
-using System.Data;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Media.Animation;
+using System.Windows.Input;
+
 
 namespace SistemaVentasWPF.View.Modal
 {
     public partial class ModalGenerico : Window
     {
+        /// <summary>
+        /// Public so the caller can read the accepted values after ShowDialog returns true.
+        /// </summary>
+        public vmModalGenerico vmModalGenerico = new vmModalGenerico();
+        public int _ValorInt = 0;
+        public string _ValorString = "";
+        public decimal _valorDecimal = 0;
 
-        public double _valorDouble { get; set; }
-        public int _valorInt { get; set; }
-        public string _ValorString { get; set; }
-        public long _ValorLong { get; set; }
-        public bool _ValorBool { get; set; }
-        public bool ValorFocus { get; set; }
-        public ModalGenerico(string pregunta, bool muestraTextBox = false, string textBoxContent = "")
+        /// <summary>
+        /// Integer prompt. Title and size are set before InitializeComponent, and the XAML does not
+        /// override them.
+        /// </summary>
+        public ModalGenerico(string texto, bool usa_input, string titulo, int width, int heigth, int valorIntDefault)
         {
-            
+            vmModalGenerico.Texto = texto;
+            vmModalGenerico.Usa_input = usa_input;
+            vmModalGenerico.ValorInt = valorIntDefault;
 
+            this.Title = titulo;
+            this.Height = heigth;
+            this.Width = width;
+            // Hides the input area so only the message and Aceptar show. Otherwise MostrarForm
+            // keeps its default, Visible.
+            if (!usa_input)
+            {
+                vmModalGenerico.MostrarForm = Visibility.Hidden;
+            }
+
+            vmModalGenerico.MostrarInputInt = Visibility.Visible;
+            vmModalGenerico.MostrarInputDecimal = Visibility.Hidden;
+            vmModalGenerico.MostrarInputString = Visibility.Hidden;
             InitializeComponent();
-            this.lblPregunta.Content = pregunta;
-            this.textBoxRespuesta.Text = textBoxContent;
-            this.textBoxRespuesta.Visibility = muestraTextBox ? Visibility.Visible : Visibility.Hidden;
-            textBoxRespuesta.SelectAll();
-            textBoxRespuesta.Focus();
-
+            txtInt.Focus();
         }
 
         /// <summary>
-        /// A width or height of 0 or less keeps the window's own size.
+        /// Decimal prompt; only txtDecimal is shown.
         /// </summary>
-        public ModalGenerico(string pregunta, bool muestraTextBox, string textBoxContent, int widthForma, int heightForma, string textLabel)
+        public ModalGenerico(string texto, bool usa_input, string titulo, int width, int heigth, decimal valorDecimalDefault)
         {
-            if (widthForma > 0)
-                this.Width = widthForma;
-            if (heightForma > 0)
-                this.Height = heightForma;
+            vmModalGenerico.Texto = texto;
+            vmModalGenerico.Usa_input = usa_input;
+            vmModalGenerico.ValorDecimal = valorDecimalDefault;
+
+            this.Title = titulo;
+            this.Height = heigth;
+            this.Width = width;
+            if (!usa_input)
+            {
+                vmModalGenerico.MostrarForm = Visibility.Hidden;
+            }
+
+            vmModalGenerico.MostrarInputInt = Visibility.Hidden;
+            vmModalGenerico.MostrarInputDecimal = Visibility.Visible;
+            vmModalGenerico.MostrarInputString = Visibility.Hidden;
             InitializeComponent();
-
-            this.lblPregunta.Content = pregunta;
-            this.textBoxRespuesta.Text = textBoxContent;
-            lblRespuesta.Content = textLabel;
-            this.textBoxRespuesta.Visibility = muestraTextBox ? Visibility.Visible : Visibility.Hidden;
-
+            txtDecimal.Focus();
         }
-        public ModalGenerico(string pregunta, string textLabel, bool bandera)
-        {
-            InitializeComponent();
-            lblPregunta.Content = pregunta;
-            lblRespuesta.Content = textLabel;
-            textBoxRespuesta.SelectAll();
-            textBoxRespuesta.Focus();
-        }
-
-        public ModalGenerico(string pregunta, string textLabel, bool bandera, int widthForma, int heightForma)
-        {
-            if (widthForma > 0)
-                this.Width = widthForma;
-            if (heightForma > 0)
-                this.Height = heightForma;
-            InitializeComponent();
-            lblPregunta.Content = pregunta;
-            lblRespuesta.Content = textLabel;
-            textBoxRespuesta.SelectAll();
-            textBoxRespuesta.Focus();
-        }
-
 
         /// <summary>
-        /// Every typed value is reset and then parsed on its own, so a failed parse leaves 0 or
-        /// false. For example, "12.5" gives double 12.5, int 0, long 0 and string "12.5", while
-        /// "true" gives bool true and zeros for the numbers. The parses use the current culture.
+        /// String prompt; only txtString is shown, with its default text.
         /// </summary>
-        private void textBoxRespuesta_TextChanged(object sender, TextChangedEventArgs e)
+        public ModalGenerico(string texto, bool usa_input, string titulo, int width, int heigth, string valorStringDefault)
         {
-            _valorDouble = 0;
-            _valorInt = 0;
-            _ValorLong = 0;
-            _ValorString = "";
-            _ValorBool = false;
-            
-            try
+            vmModalGenerico.Texto = texto;
+            vmModalGenerico.Usa_input = usa_input;
+            vmModalGenerico.ValorString = valorStringDefault;
+
+            this.Title = titulo;
+            this.Height = heigth;
+            this.Width = width;
+            if (!usa_input)
             {
-                _valorDouble = Double.Parse(this.textBoxRespuesta.Text);
-                ValorFocus = false;
-            }
-            catch
-            {
-                //skip
-            }
-            try
-            {
-                _valorInt = int.Parse(this.textBoxRespuesta.Text);
-                ValorFocus = false;
-            }
-            catch
-            {
-                //skip
-            }
-            try
-            {
-                _ValorLong = long.Parse(this.textBoxRespuesta.Text);
-                ValorFocus = false;
-            }
-            catch
-            {
-                //skip
-            }
-            try
-            {
-                _ValorString = this.textBoxRespuesta.Text.ToString();
-                ValorFocus = false;
-            }
-            catch
-            {
-                //skip
-            }
-            try
-            {
-                _ValorBool = bool.Parse(this.textBoxRespuesta.Text);
-                ValorFocus = false;
-            }
-            catch
-            {
-                //skip
+                vmModalGenerico.MostrarForm = Visibility.Hidden;
             }
 
-
-
-
-
+            vmModalGenerico.MostrarInputInt = Visibility.Hidden;
+            vmModalGenerico.MostrarInputDecimal = Visibility.Hidden;
+            vmModalGenerico.MostrarInputString = Visibility.Visible;
+            InitializeComponent();
+            txtString.Focus();
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            textBoxRespuesta.Focus();
+            // DataContext is assigned only here, so the bindings first read the view-model values
+            // the constructor set.
+            this.DataContext = vmModalGenerico;
+            // Selects the default text so typing replaces it; this only matters in the string
+            // mode.
+            txtString.SelectAll();
         }
 
-        private void textBoxRespuesta_GotFocus(object sender, RoutedEventArgs e)
+        private void Button_Click(object sender, RoutedEventArgs e)
         {
-            // Puts the caret at the end instead of selecting the text, so typing appends to any
-            // prefilled content.
-            textBoxRespuesta.Select(textBoxRespuesta.Text.Length, 0);
+            // On accept all three values are copied, and the caller reads the one that matches the
+            // constructor it used.
+            if((vmModalGenerico.ValorInt >= 0) || (vmModalGenerico.ValorString.Length > 0) || (vmModalGenerico.ValorDecimal >= 0))
+            {
+                this._ValorInt = vmModalGenerico.ValorInt;
+                this._ValorString = vmModalGenerico.ValorString;
+                this._valorDecimal = vmModalGenerico.ValorDecimal;
+                this.DialogResult = true;
+            }
+            else
+            {
+                this.DialogResult = false;
+            }
+        }
+
+        private void TextBox_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Enter)
+            {
+                DialogResult = false;
+                return;
+            }
+
+            if (e.Key == Key.F5)
+            {
+                // F5 behaves exactly like pressing Aceptar.
+                Button_Click(sender, e);
+                return;
+            }
         }
     }
 }

@@ -1,4 +1,3 @@
-using SistemaVentasWPF.Modelos;
 using SistemaVentasWPF.ViewModel.ReportesControles;
 using System.Threading.Tasks;
 using System.Windows;

@@ -23,14 +23,14 @@ namespace SistemaVentasWPF.cNegocio.Servicios
             string nombreNegocio = Properties.Settings.Default.NombreNegocio;
             string nombreUsuario = Properties.Settings.Default.NombreUsuario;
             Auxiliares aux = new Auxiliares();
-            ImpresionTicket imprimir = new ImpresionTicket(Encab, PieP, nombreNegocio, (double)NumeroVenta, NumeroTicket, nombreUsuario, aux.ToDataTable<TicketCancelacionesReembolso>(ticket), Total, Efectivo, Tarjeta, Transferencia, cambio, MercadoPago, IdMercadoPago, tamanioTicket, reeimpresion, false, conComision: _conComision, comision: _comision, brpoints:_brpoints , puntosAcumulados: _puntosAcumulados, puntosUtilizados: _puntosUtilizados, SaldoPuntos: _saldoPuntos, puntosPesos: _puntosPesos);
+            ImpresionTicket imprimir = new ImpresionTicket(Encab, PieP, nombreNegocio, (double)NumeroVenta, NumeroTicket, nombreUsuario, aux.ToDataTable<TicketCancelacionesReembolso>(ticket), Total, Efectivo, Tarjeta, Transferencia, cambio, MercadoPago, IdMercadoPago, tamanioTicket, reeimpresion, false, _conComision: _conComision, _comision: _comision, _brpoints: _brpoints, _puntosAcumulados: _puntosAcumulados, _puntosUtilizados: _puntosUtilizados, _saldoPuntos: _saldoPuntos, _puntosPesos: _puntosPesos);
             string directorioActual = @"C:\SistemaVentas\Prueba.pdf";
 
             imprimir.imprimirTicket(prueba, directorioActual);
 
             if (Properties.Settings.Default.ImprimirCopia)
             {
-                ImpresionTicket copia = new ImpresionTicket(Encab, PieP, nombreNegocio, (double)NumeroVenta, NumeroTicket, nombreUsuario, aux.ToDataTable<TicketCancelacionesReembolso>(ticket), Total, Efectivo, Tarjeta, Transferencia, cambio, MercadoPago, IdMercadoPago, tamanioTicket, reeimpresion, true, conComision: _conComision, comision: _comision, brpoints: _brpoints, puntosAcumulados: _puntosAcumulados, puntosUtilizados: _puntosUtilizados, SaldoPuntos: _saldoPuntos, puntosPesos: _puntosPesos);
+                ImpresionTicket copia = new ImpresionTicket(Encab, PieP, nombreNegocio, (double)NumeroVenta, NumeroTicket, nombreUsuario, aux.ToDataTable<TicketCancelacionesReembolso>(ticket), Total, Efectivo, Tarjeta, Transferencia, cambio, MercadoPago, IdMercadoPago, tamanioTicket, reeimpresion, true, _conComision: _conComision, _comision: _comision, _brpoints: _brpoints, _puntosAcumulados: _puntosAcumulados, _puntosUtilizados: _puntosUtilizados, _saldoPuntos: _saldoPuntos, _puntosPesos: _puntosPesos);
                 string directorioActualc = @"C:\SistemaVentas\Prueba.pdf";
 
                 copia.imprimirTicket(prueba, directorioActualc);

@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.EntityFrameworkCore;
 using SistemaVentasWPF.cNegocio.SistemaVentas;
-using SistemaVentasWPF.DAL.SistemaVentas.CRUDs;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
 using SistemaVentasWPF.Domain.SistemaVentas.Repo;
 using System;

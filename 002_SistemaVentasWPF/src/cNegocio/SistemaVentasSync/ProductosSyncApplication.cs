@@ -56,7 +56,7 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentasSync
             ProductoPush.Subproducto = producto.Subproducto;
             ProductoPush.ProductoSecundario = producto.ProductoSecundario;
             ProductoPush.Precio = producto.Precio;
-            ProductoPush.Gramaje = (double)producto.Gramaje;
+            ProductoPush.Gramaje = (bool)producto.Gramaje;
             ProductoPush.Caducidades = producto.Caducidades;
             ProductoPush.Costo = (double)producto.Costo;
             ProductoPush.Existencia = producto.Existencia;
@@ -86,7 +86,7 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentasSync
             ProductoPush.Subproducto = producto.Subproducto;
             ProductoPush.ProductoSecundario = producto.ProductoSecundario;
             ProductoPush.Precio = producto.Precio;
-            ProductoPush.Gramaje = (double)producto.Gramaje;
+            ProductoPush.Gramaje = (bool)producto.Gramaje;
             ProductoPush.Caducidades = producto.Caducidades;
             ProductoPush.Costo = (double)producto.Costo;
             ProductoPush.Existencia = producto.Existencia;

@@ -11,7 +11,7 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentasSync
     {
         public List<Usuario> Usuarios(int idNegocio)
         {
-            using (melbefen_sistemaventasSyncContext db = new melbefen_sistemaventasSyncContext())
+            using (melranexc_sistemaventasSyncContext db = new melranexc_sistemaventasSyncContext())
             {
                 int[] UsuariosDeNegocio = db.NegocioUsuarios.Where(d => d.IdNegocio == idNegocio).Select(d => d.IdUsuarioSync).ToArray();
                 List<Usuario> consulta = db.Usuarios.Where(d => UsuariosDeNegocio.Contains(d.IdUsuarioSync)).ToList();
@@ -22,7 +22,7 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentasSync
 
         public Usuario BuscarUsuarioPOS(string nombreNegocio)
         {
-            using (melbefen_sistemaventasSyncContext db = new melbefen_sistemaventasSyncContext())
+            using (melranexc_sistemaventasSyncContext db = new melranexc_sistemaventasSyncContext())
             {
                 Usuario consulta = db.Usuarios.Where(d => d.Correo == nombreNegocio).FirstOrDefault();
 
@@ -31,7 +31,7 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentasSync
         }
         public void EliminarUsuario(int idUsuario)
         {
-            using (melbefen_sistemaventasSyncContext db = new melbefen_sistemaventasSyncContext())
+            using (melranexc_sistemaventasSyncContext db = new melranexc_sistemaventasSyncContext())
             {
                 try
                 {
@@ -56,7 +56,7 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentasSync
         public void NuevoUsuario(Usuario usuario, int idNegocioOnline)
         {
 
-            using (melbefen_sistemaventasSyncContext db = new melbefen_sistemaventasSyncContext())
+            using (melranexc_sistemaventasSyncContext db = new melranexc_sistemaventasSyncContext())
             {
                 try
                 {

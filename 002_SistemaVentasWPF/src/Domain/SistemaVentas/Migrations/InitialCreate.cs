@@ -1361,5 +1361,10 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 
             ", suppressTransaction: false);
         }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
     }
 }

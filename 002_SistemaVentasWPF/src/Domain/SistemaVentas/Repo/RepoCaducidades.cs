@@ -2,7 +2,6 @@ using Microsoft.Data.Sql;
 using Microsoft.EntityFrameworkCore.Storage;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
 using SistemaVentasWPF.Properties;
-using SistemaVentasWPF.Usf.Stilo.Despachador;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
@@ -158,6 +157,33 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Repo
               }).ToList();
             }
             return resultado;
+        }
+
+        /// <summary>
+        /// The lots whose expiry date falls within their product's alert days (or has passed),
+        /// soonest first, with the product's name and days.
+        /// </summary>
+        public List<Caducidade> productosPorCaducar()
+        {
+            var alertas = configuracionAlerta();
+            using (var b = new EF.SistemaVentasContext())
+            {
+                var lotes = b.Caducidades.Where(d => d.FechaCaducidad != null).ToList();
+                return (from l in lotes
+                        join a in alertas on l.IdProducto equals a.IdProducto
+                        where l.FechaCaducidad <= DateTime.Today.AddDays(a.Dias)
+                        orderby l.FechaCaducidad
+                        select new Caducidade()
+                        {
+                            Id = l.Id,
+                            Lote = l.Lote,
+                            FechaCaducidad = l.FechaCaducidad,
+                            Existencia = l.Existencia,
+                            IdProducto = l.IdProducto,
+                            Nombre = a.Nombre,
+                            Dias = a.Dias
+                        }).ToList();
+            }
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
 using SistemaVentasWPF.Domain.SistemaVentas.EF.Procedimientos;
-using SistemaVentasWPF.Models;
 using SistemaVentasWPF.Properties;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using SistemaVentasWPF.Domain.SistemaVentas.EF.Procedimientos;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.EntityFrameworkCore;
-using EntityFramework.DbContextScope;
 
 namespace SistemaVentasWPF.Domain.SistemaVentas.Repo
 {

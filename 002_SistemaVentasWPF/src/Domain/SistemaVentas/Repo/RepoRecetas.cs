@@ -1,4 +1,3 @@
-using EntityFramework.DbContextScope;
 using Microsoft.EntityFrameworkCore;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
 using SistemaVentasWPF.Domain.SistemaVentas.EF.Procedimientos;

@@ -1,8 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
-using SistemaVentasWPF.Controllers;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
-using SistemaVentasWPF.Extensions;
 using System;
 
 namespace SistemaVentasWPF.Domain.SistemaVentas.Repo

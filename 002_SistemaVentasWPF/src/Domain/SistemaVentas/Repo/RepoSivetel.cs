@@ -1,7 +1,6 @@
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
 using System;
 using System.Linq;
-using static SistemaVentasWPF.Controllers.NuevaVersion.Models.MetodosCompartidosNV;
 
 namespace SistemaVentasWPF.Domain.SistemaVentas.Repo
 {

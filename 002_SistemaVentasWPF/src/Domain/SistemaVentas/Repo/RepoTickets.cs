@@ -1,7 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage;
 using SistemaVentasWPF.cNegocio.Servicios;
-using SistemaVentasWPF.Domain.Impress;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
 using SistemaVentasWPF.Domain.SistemaVentas.EF.Procedimientos;
 using System;
@@ -36,7 +35,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Repo
                 var ventas = db.Ventas.Where(d => d.Fecha >= fechaDesde && d.Fecha <= fechaHasta).Select(d => d.IdTicket).ToList();
 
                 lst = db.TicketCancelacionesReembolsos.Where(d => d.Movimiento == movimiento
-                && ventas.Contains((Int64)d.IdTicket)).ToList();
+                && ventas.Contains((int)d.IdTicket)).ToList();
             }
 
             return lst;

@@ -15,7 +15,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
         public List<Reembolso> ConsultarReembolsos(int idNegocioOnline)
         {
             List<Reembolso> lRembolsos = new List<Reembolso>();
-            using (var db = new melbefen_sistemaventasSyncContext())
+            using (var db = new melranexc_sistemaventasSyncContext())
             {
                 // Returns an empty list, never null, when the business has no refunds.
                 lRembolsos = db.Reembolsos.Where(d => d.IdNegocio == idNegocioOnline).ToList();
@@ -26,7 +26,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
         public Reembolso ConsultarReembolso(long IdReembolso, int idNegocioOnline)
         {
             Reembolso reembolso = new Reembolso();
-            using (var db = new melbefen_sistemaventasSyncContext())
+            using (var db = new melranexc_sistemaventasSyncContext())
             {
                 // Yields null when no refund matches both the id and the business, replacing the
                 // placeholder created above.
@@ -39,7 +39,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             Reembolso nuevoReembolso = new Reembolso();
             try
             {
-                using (var db = new melbefen_sistemaventasSyncContext())
+                using (var db = new melranexc_sistemaventasSyncContext())
                 {
                     db.Reembolsos.Add(nReembolso);
                     db.SaveChanges();
@@ -65,7 +65,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             Reembolso reembolsoActualizado = new Reembolso();
             try
             {
-                using (var DB = new melbefen_sistemaventasSyncContext())
+                using (var DB = new melranexc_sistemaventasSyncContext())
                 {
                     // The lookup uses the same two keys that are then written back, so the update
                     // only reassigns the values it matched on.
@@ -95,7 +95,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             Reembolso nReembolso = new Reembolso();
             try
             {
-                using (var db = new melbefen_sistemaventasSyncContext())
+                using (var db = new melranexc_sistemaventasSyncContext())
                 {
                     // Adds and re-reads in the same way as nuevoReembolso, but update errors
                     // surface with only the provider message.

@@ -18,7 +18,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
         public List<Ticket> ConsultarTickets(int idNegocioOnline)
         {
             List<Ticket> lTickets = new List<Ticket>();
-            using (var db = new melbefen_sistemaventasSyncContext())
+            using (var db = new melranexc_sistemaventasSyncContext())
             {
                 lTickets = db.Tickets.Where(d => d.IdNegocio == idNegocioOnline).ToList();
             }
@@ -30,7 +30,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             Ticket Ticket = new Ticket();
             try
             {
-                using (var db = new melbefen_sistemaventasSyncContext())
+                using (var db = new melranexc_sistemaventasSyncContext())
                 {
                     // Returning from inside the using block still disposes the context before the
                     // caller gets the ticket.
@@ -50,7 +50,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             Ticket nuevoTicket = new Ticket();
             try
             {
-                using (var db = new melbefen_sistemaventasSyncContext())
+                using (var db = new melranexc_sistemaventasSyncContext())
                 {
                     db.Tickets.Add(nTicket);
                     db.SaveChanges();
@@ -79,7 +79,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             Ticket TicketActualizado = new Ticket();
             try
             {
-                using (var DB = new melbefen_sistemaventasSyncContext())
+                using (var DB = new melranexc_sistemaventasSyncContext())
                 {
                     // The lookup and the assignments below use the same id and business values, so
                     // the saved row is left unchanged.
@@ -114,7 +114,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             Ticket nuevoTicket = new Ticket();
             try
             {
-                using (var db = new melbefen_sistemaventasSyncContext())
+                using (var db = new melranexc_sistemaventasSyncContext())
                 {
                     db.Tickets.Add(Ticket);
                     db.SaveChanges();

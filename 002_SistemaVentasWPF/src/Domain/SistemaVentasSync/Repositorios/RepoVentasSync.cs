@@ -16,7 +16,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
         public List<Venta> consultarventas(int idNegocioOnline)
         {
             List<Venta> lVentas = new List<Venta>();
-            using (var db = new melbefen_sistemaventasSyncContext())
+            using (var db = new melranexc_sistemaventasSyncContext())
             {
                 // Returns an empty list when the business has no sales; exceptions are not caught
                 // here.
@@ -28,7 +28,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
         public Venta consultarventa(long idVenta, int idNegocioOnline)
         {
             Venta venta = new Venta();
-            using (var db = new melbefen_sistemaventasSyncContext())
+            using (var db = new melranexc_sistemaventasSyncContext())
             {
                 // Null when no sale has this id within this business.
                 venta = db.Ventas.Where(d => d.IdNegocio == idNegocioOnline && d.IdVenta == idVenta).FirstOrDefault();
@@ -40,7 +40,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             Venta nuevoVenta = new Venta();
             try
             {
-                using (var db = new melbefen_sistemaventasSyncContext())
+                using (var db = new melranexc_sistemaventasSyncContext())
                 {
                     db.Ventas.Add(nVenta);
                     db.SaveChanges();
@@ -68,7 +68,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             Venta ventaActualizado = new Venta();
             try
             {
-                using (var DB = new melbefen_sistemaventasSyncContext())
+                using (var DB = new melranexc_sistemaventasSyncContext())
                 {
                     // Both id and business must match, so a sale cannot be updated across
                     // businesses.
@@ -112,7 +112,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             Venta nuevoVenta = new Venta();
             try
             {
-                using (var db = new melbefen_sistemaventasSyncContext())
+                using (var db = new melranexc_sistemaventasSyncContext())
                 {
                     db.Ventas.Add(venta);
                     db.SaveChanges();
