@@ -161,7 +161,7 @@ namespace SistemaVentasWPF.View
                     Settings.Default.NumeroMesas = configuracion.NumeroMesas;
                     Settings.Default.TamanioImp = configuracion.TamanioImpresora.ToString();
                     Settings.Default.TicketVenta = configuracion.ImprimirTicket;
-                    Settings.Default.ImprimirCopia = configuracion.ImprimirTicket;
+                    Settings.Default.ImprimirCopia = configuracion.ImprimirCopia;
                     Settings.Default.Comision = configuracion.Comision;
                     Settings.Default.UsaComision = configuracion.UsaComision;
                     Settings.Default.DescuentoApertura = configuracion.DescuentoApertura;
@@ -365,13 +365,14 @@ namespace SistemaVentasWPF.View
 
                     if (resultado == MessageBoxResult.Yes)
                     {
-                        // The download is started on a worker task and the application shuts down
-                        // right after starting it.
+                        // The download runs on a worker task, and the application shuts down once it
+                        // has ended and the updater has been started.
                         Task t = new Task(delegate 
                         {
                             FtpServices.DescargaActualizacion(version);
                         });
                         t.Start();
+                        await t;
                         Application.Current.Shutdown();
 
                     }

@@ -274,6 +274,7 @@ namespace SistemaVentasWPF.View
                             _vmModuloVentas.efectivoUT = cobro._vmCobro.Efectivo;
                             _vmModuloVentas.totalUT = _vmModuloVentas.total;
                             _vmModuloVentas.transferenciaUT = cobro._vmCobro.Transferencia;
+                            _vmModuloVentas.NumVentaUT = ticketVenta;
                             // The daily consecutive is read again after RegistrarVenta, so it
                             // includes the sale just recorded.
                             _vmModuloVentas.numVentaConsecutivoVenta = ventasApplication.consecutivoVentaDelDia();

@@ -41,6 +41,9 @@ namespace SistemaVentasWPF.View
             InitializeComponent();
 
             _vmModuloVentas = new vmModuloVentas();
+            // A product button of the groups panel adds its product to the ticket.
+            vistaGrupos.btnProducto += btnProductoClick;
+            cVistaGrupos.Content = vistaGrupos;
         }
 
         private void txt_KeyDown_numeros(object sender, KeyEventArgs e)
@@ -464,6 +467,7 @@ namespace SistemaVentasWPF.View
                             _vmModuloVentas.efectivoUT = cobro._vmCobro.Efectivo;
                             _vmModuloVentas.totalUT = _vmModuloVentas.total;
                             _vmModuloVentas.transferenciaUT = cobro._vmCobro.Transferencia;
+                            _vmModuloVentas.NumVentaUT = numventa;
 
                             _vmModuloVentas.numVentaConsecutivoVenta = ventasApplication.consecutivoVentaDelDia() ;
                             // This resets to a fresh ticket only after the sale was stored. If

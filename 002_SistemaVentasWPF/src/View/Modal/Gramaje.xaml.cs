@@ -87,6 +87,14 @@ namespace SistemaVentasWPF.View.Modal
         }
 
         /// <summary>
+        /// Frees the scale's port, so the next weighing can open it again.
+        /// </summary>
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            _puertoSerie?.Close();
+        }
+
+        /// <summary>
         /// WriteLine appends the port's NewLine and needs the port to be open.
         /// </summary>
         public void EnviarDatos(string mensaje)

@@ -205,7 +205,8 @@ namespace SistemaVentasWPF.ViewModel.Modal
                                     DetalleReceta detalleReceta = recetasApplication.consDetalle_Producto_Receta(recetaNoEncon.IdReceta, prorec.IdProducto);
                                     InventarioApplication.registrarInventario(new MovimientosInventario()
                                     {
-                                        Cantidad = detalleReceta.Cantidad.Value,
+                                        // Per recipe times the recipes cancelled (negative on the line).
+                                        Cantidad = detalleReceta.Cantidad.Value * can.Cantidad.Value * -1,
                                         Movimiento = 6,//Cancelación Receta
                                         FechaMovimiento = DateTime.Now,
                                         IdProducto = prorec.IdProducto,

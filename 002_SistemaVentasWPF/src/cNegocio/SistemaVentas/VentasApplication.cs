@@ -235,9 +235,8 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
                 var receta = recetasApplication.getRecetaPorIdProducto(ticket.Codigo);
                 foreach (var prReceta in recetasApplication.detalleRecetas(receta.IdReceta))
                 {
-                    // Ingredient quantity is per recipe, not multiplied by the quantity sold on
-                    // the ticket.
-                    inventarioProductoReceta(new TicketCancelacionesReembolso { Codigo = prReceta.Producto, Cantidad = prReceta.Cantidad});
+                    // Each ingredient goes out by its quantity per recipe times the recipes sold.
+                    inventarioProductoReceta(new TicketCancelacionesReembolso { Codigo = prReceta.Producto, Cantidad = prReceta.Cantidad * ticket.Cantidad});
                 }
             }
 
