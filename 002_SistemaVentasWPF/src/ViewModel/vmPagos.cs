@@ -97,10 +97,9 @@ namespace SistemaVentasWPF.ViewModel
                 {
                     // With both origins checked, any Pagode other than 0 passes. Otherwise the
                     // allowed Pagode is 1 for Caja, 2 for Externo, and 0 when neither is checked.
-                    // Because of operator precedence, the user test only applies in that second
-                    // branch. With both checked, every user's payments pass.
+                    // The user test applies in both cases.
                     Pagos = pagosApplication.consultarPorFechas(FechaDesde, FechaHasta).
-                       Where(d => Caja == true && Externo == true ? d.Pagode != 0 : d.Pagode == (Caja ? 1 : Externo == true ? 2 : 0)
+                       Where(d => (Caja == true && Externo == true ? d.Pagode != 0 : d.Pagode == (Caja ? 1 : Externo == true ? 2 : 0))
                        && d.NomUsuario == Usuario).OrderByDescending(d => d.FechaPago).ToList();
                 }
                 else
@@ -108,7 +107,7 @@ namespace SistemaVentasWPF.ViewModel
                     // Usuario is empty here, so the user test keeps every payment with a user name
                     // other than the empty string.
                     Pagos = pagosApplication.consultarPorFechas(FechaDesde, FechaHasta).
-                    Where(d => Caja == true && Externo == true ? d.Pagode != 0 : d.Pagode == (Caja ? 1 : Externo == true ? 2 : 0)
+                    Where(d => (Caja == true && Externo == true ? d.Pagode != 0 : d.Pagode == (Caja ? 1 : Externo == true ? 2 : 0))
                     && d.NomUsuario != Usuario).OrderByDescending(d => d.FechaPago).ToList();
                 }
 

@@ -370,6 +370,7 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
                                     // back.
                                     inventarioApplication.registrarInventario(new Domain.SistemaVentas.EF.MovimientosInventario
                                     {
+                                        IdProducto = producto.IdProducto,
                                         FechaMovimiento = DateTime.Now,
                                         Cantidad = obj.CantidadArticulos.Value,
                                         NomUsuario = Properties.Settings.Default.NombreUsuario,
