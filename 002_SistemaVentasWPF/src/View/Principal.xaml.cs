@@ -30,7 +30,7 @@ namespace SistemaVentasWPF.View
                 new MenuLateralPrincipal { titulo = "Pagos", icono = "Solid_Donate", Pantalla = new Pagos() },
                 new MenuLateralPrincipal { titulo = "Usuarios", icono = "Solid_Users", Pantalla = new Usuarios() },
                 new MenuLateralPrincipal { titulo = "Servicios", icono = "Solid_Receipt", Pantalla = new Servicios() },
-                new MenuLateralPrincipal { titulo = "Lotes", icono = "Solid_CalendarAlt", Pantalla = new ConfiguracionControles.ConfiguracionLotes() },
+                new MenuLateralPrincipal { titulo = "Configuración", icono = "Solid_Cogs", Pantalla = new Configuracion() },
             };
             lstMenu.SelectedIndex = 0;
 

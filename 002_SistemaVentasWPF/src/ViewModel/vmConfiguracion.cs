@@ -53,6 +53,7 @@ namespace SistemaVentasWPF.ViewModel
             UsarBascula = Properties.Settings.Default.UsarBascula;
             BauRate = Properties.Settings.Default.BauRate;
             COM = Properties.Settings.Default.Com;
+            NumeroMesas = Properties.Settings.Default.NumeroMesas;
             // Each position below 1 turns its checkbox off, and turning a checkbox off writes -1
             // back into that position.
             validarEncabezado();
@@ -456,6 +457,9 @@ namespace SistemaVentasWPF.ViewModel
             Properties.Settings.Default.UsaComision = UsaComision;
             Properties.Settings.Default.DescuentoApertura = DescuentoApertura;
             Properties.Settings.Default.MontoDescuentoApertura = MontoDescuentoApertura;
+            Properties.Settings.Default.UsarBascula = UsarBascula;
+            Properties.Settings.Default.BauRate = BauRate;
+            Properties.Settings.Default.Com = COM;
 
             // Save must come before the database step, which reads its values from
             // Properties.Settings.Default.
