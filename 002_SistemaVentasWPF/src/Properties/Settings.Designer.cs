@@ -337,5 +337,60 @@ namespace SistemaVentasWPF.Properties {
                 this["BauRate"] = value;
             }
         }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(@"https://loyalty-api.example/api/")]
+        public string urlSistemaLealtad {
+            get {
+                return ((string)(this["urlSistemaLealtad"]));
+            }
+            set {
+                this["urlSistemaLealtad"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(@"https://apiservicio.example/")]
+        public string urlSyncSistemaVentas {
+            get {
+                return ((string)(this["urlSyncSistemaVentas"]));
+            }
+            set {
+                this["urlSyncSistemaVentas"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(@"ftp://ftp.example/")]
+        public string servidorFtp {
+            get {
+                return ((string)(this["servidorFtp"]));
+            }
+            set {
+                this["servidorFtp"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(@"respaldo@ftp.example")]
+        public string usuarioFtp {
+            get {
+                return ((string)(this["usuarioFtp"]));
+            }
+            set {
+                this["usuarioFtp"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(@"<FTP_PASSWORD>")]
+        public string contrasenaFtp {
+            get {
+                return ((string)(this["contrasenaFtp"]));
+            }
+            set {
+                this["contrasenaFtp"] = value;
+            }
+        }
     }
 }

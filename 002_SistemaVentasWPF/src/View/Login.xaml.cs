@@ -124,6 +124,9 @@ namespace SistemaVentasWPF.View
 
                     //Respaldos locales
                     respaldoApplication.generarRespaldo();
+                    // The newest local backup goes to the cloud, which keeps the newest three.
+                    FtpServices.respaldarNube();
+                    FtpServices.BorrarRespaldosViejosNube();
                 }
 
                 // Loaded on every station, main or not, so ticket and device settings are

@@ -48,9 +48,9 @@ namespace SistemaVentasWPF.cNegocio.Servicios
 
             try
             {
-                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(new Uri("ftp://ftp.example/RespaldosBD/" + files[files.Count() - 1].Name));
+                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(new Uri(Settings.Default.servidorFtp + "RespaldosBD/" + files[files.Count() - 1].Name));
                 request.Method = WebRequestMethods.Ftp.UploadFile;
-                request.Credentials = new NetworkCredential("respaldo@ftp.example", "<FTP_PASSWORD>");
+                request.Credentials = new NetworkCredential(Settings.Default.usuarioFtp, Settings.Default.contrasenaFtp);
                 request.Timeout = 300000;
                 Stream ftpStream = request.GetRequestStream();
                 FileStream file = File.OpenRead(files[files.Count() - 1].FullName);
@@ -80,9 +80,9 @@ namespace SistemaVentasWPF.cNegocio.Servicios
         {
             try
             {
-                var request = (FtpWebRequest)WebRequest.Create(new Uri("ftp://ftp.example/RespaldosBD/"));
+                var request = (FtpWebRequest)WebRequest.Create(new Uri(Settings.Default.servidorFtp + "RespaldosBD/"));
                 request.Method = WebRequestMethods.Ftp.ListDirectory;
-                request.Credentials = new NetworkCredential("respaldo@ftp.example", "<FTP_PASSWORD>");
+                request.Credentials = new NetworkCredential(Settings.Default.usuarioFtp, Settings.Default.contrasenaFtp);
                 request.Timeout = 300000;
                 var response = (FtpWebResponse)request.GetResponse();
                 var streamReader = new StreamReader(response.GetResponseStream());
@@ -102,7 +102,7 @@ namespace SistemaVentasWPF.cNegocio.Servicios
                 {
                     for (int i = 0; i < archivos.Count - 3; i++)
                     {
-                        EliminarArchivo(new Uri("ftp://ftp.example/RespaldosBD/" + archivos[i]), "respaldo@ftp.example", "<FTP_PASSWORD>");
+                        EliminarArchivo(new Uri(Settings.Default.servidorFtp + "RespaldosBD/" + archivos[i]), Settings.Default.usuarioFtp, Settings.Default.contrasenaFtp);
                     }
                 }
                 streamReader.Close();
@@ -126,8 +126,8 @@ namespace SistemaVentasWPF.cNegocio.Servicios
             {
                 using (WebClient request = new WebClient())
                 {
-                    request.Credentials = new NetworkCredential("respaldo@ftp.example", "<FTP_PASSWORD>");
-                    request.DownloadFile(new Uri("ftp://ftp.example/SQL2019-SSEI-Expr.exe"), dirDoc.ToString() + @"/SQL2019-SSEI-Expr.exe");
+                    request.Credentials = new NetworkCredential(Settings.Default.usuarioFtp, Settings.Default.contrasenaFtp);
+                    request.DownloadFile(new Uri(Settings.Default.servidorFtp + "SQL2019-SSEI-Expr.exe"), dirDoc.ToString() + @"/SQL2019-SSEI-Expr.exe");
                 }
             }
             catch (Exception ex)
@@ -217,8 +217,8 @@ namespace SistemaVentasWPF.cNegocio.Servicios
             {
                 using (WebClient request = new WebClient())
                 {
-                    request.Credentials = new NetworkCredential("respaldo@ftp.example", "<FTP_PASSWORD>");
-                    request.DownloadFile(new Uri("ftp://ftp.example/" + rutaFtp + "/" + archivo), dirDoc.ToString() + @"\" + archivo);
+                    request.Credentials = new NetworkCredential(Settings.Default.usuarioFtp, Settings.Default.contrasenaFtp);
+                    request.DownloadFile(new Uri(Settings.Default.servidorFtp + rutaFtp + "/" + archivo), dirDoc.ToString() + @"\" + archivo);
                 }
             }
             catch (Exception ex)
@@ -233,10 +233,10 @@ namespace SistemaVentasWPF.cNegocio.Servicios
             try
             {
                 WebClient request = new WebClient();
-                request.Credentials = new NetworkCredential("respaldo@ftp.example", "<FTP_PASSWORD>");
+                request.Credentials = new NetworkCredential(Settings.Default.usuarioFtp, Settings.Default.contrasenaFtp);
 
-                FtpWebRequest ftp = (FtpWebRequest)WebRequest.Create("ftp://ftp.example/" + rutaFtp + "/" + archivo);
-                ftp.Credentials = new NetworkCredential("respaldo@ftp.example", "<FTP_PASSWORD>");
+                FtpWebRequest ftp = (FtpWebRequest)WebRequest.Create(Settings.Default.servidorFtp + rutaFtp + "/" + archivo);
+                ftp.Credentials = new NetworkCredential(Settings.Default.usuarioFtp, Settings.Default.contrasenaFtp);
 
                 // Try to get the size of the file
                 ftp.Method = WebRequestMethods.Ftp.GetFileSize;

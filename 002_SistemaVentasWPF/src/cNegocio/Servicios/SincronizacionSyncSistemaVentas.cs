@@ -20,7 +20,7 @@ namespace SistemaVentasWPF.cNegocio.Servicios
         /// Only BASE_URL is used by the methods of this class.
         /// </summary>
         String BASE_URL_LOCAL = "http://localhost:5024/";
-        String BASE_URL = "https://apiservicio.example/";
+        String BASE_URL = Properties.Settings.Default.urlSyncSistemaVentas;
 
         /// <summary>
         /// Pushes a local recipe to the sync service, creating it or updating the copy there;

@@ -18,7 +18,7 @@ namespace SistemaVentasWPF.cNegocio.Servicios
         private RegistroLogs registroLogs = new RegistroLogs();
         //Direccion base para el URL
         private string BASE_URL_LOCAL = "http://localhost:5024/";
-        private string BASE_URL = "https://loyalty-api.example/api/";
+        private string BASE_URL = Properties.Settings.Default.urlSistemaLealtad;
 
         /// <summary>
         /// Constructor de SistemaLealtadApi
