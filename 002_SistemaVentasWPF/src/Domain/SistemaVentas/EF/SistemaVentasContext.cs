@@ -1,4 +1,5 @@
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Diagnostics;
 
 namespace SistemaVentasWPF.Domain.SistemaVentas.EF
 {
@@ -67,7 +68,10 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.EF
             if (!optionsBuilder.IsConfigured)
             {
                 string servidor = string.IsNullOrWhiteSpace(Properties.Settings.Default.ipservidor) ? "localhost" : Properties.Settings.Default.ipservidor;
-                optionsBuilder.UseSqlServer($@"Server={servidor}\SQLEXPRESS;Database=SistemaVentasNuevaVersion;Trusted_Connection=True;TrustServerCertificate=True");
+                optionsBuilder.UseSqlServer($@"Server={servidor}\SQLEXPRESS;Database=SistemaVentasNuevaVersion;Trusted_Connection=True;TrustServerCertificate=True")
+                    // The migrations carry no model snapshot, so Migrate must not take the model
+                    // for pending changes.
+                    .ConfigureWarnings(w => w.Ignore(RelationalEventId.PendingModelChangesWarning));
             }
         }
 

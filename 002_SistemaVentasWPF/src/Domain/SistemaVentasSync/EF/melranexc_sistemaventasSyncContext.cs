@@ -1,4 +1,5 @@
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Diagnostics;
 
 namespace SistemaVentasWPF.Domain.SistemaVentasSync.EF
 {
@@ -29,7 +30,10 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.EF
         {
             if (!optionsBuilder.IsConfigured)
             {
-                optionsBuilder.UseSqlServer("Server=sql-sync.example;Database=melranexc_sistemaventas;User Id=melranexc_sistemaventas;Password=<SYNC_DB_PASSWORD>;TrustServerCertificate=True");
+                optionsBuilder.UseSqlServer("Server=sql-sync.example;Database=melranexc_sistemaventas;User Id=melranexc_sistemaventas;Password=<SYNC_DB_PASSWORD>;TrustServerCertificate=True")
+                    // No migrations exist for this database, so Migrate must not take the model
+                    // for pending changes.
+                    .ConfigureWarnings(w => w.Ignore(RelationalEventId.PendingModelChangesWarning));
             }
         }
     }
