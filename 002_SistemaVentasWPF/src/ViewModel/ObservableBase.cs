@@ -10,8 +10,19 @@ namespace SistemaVentasWPF.ViewModel
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public bool formularioOk { get; set; }
-        public string mensajeError { get; set; }
+        private bool _formularioOk;
+        private string _mensajeError;
+
+        public bool formularioOk
+        {
+            get { return _formularioOk; }
+            set { _formularioOk = value; OnPropertyChanged("formularioOk"); }
+        }
+        public string mensajeError
+        {
+            get { return _mensajeError; }
+            set { _mensajeError = value; OnPropertyChanged("mensajeError"); }
+        }
 
         protected void OnPropertyChanged(string propertyName)
         {
