@@ -92,6 +92,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.EF
                 entity.HasKey(e => e.Id);
                 entity.ToTable("Caducidades");
                 entity.Property(e => e.Id).HasColumnType("bigint");
+                entity.Property(e => e.Existencia).HasColumnType("numeric(15,3)");
                 entity.Property(e => e.FechaCaducidad).HasColumnType("datetime");
                 entity.Property(e => e.Lote).IsUnicode(false).HasMaxLength(15);
             });
@@ -110,8 +111,10 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.EF
             modelBuilder.Entity<Cancelacione>(entity =>
             {
                 entity.HasKey(e => e.Id);
-                entity.ToTable("Cancelaciones");
+                // SQL Server refuses OUTPUT on a table with a trigger, so EF Core is told of it.
+                entity.ToTable("Cancelaciones", t => t.HasTrigger("InsCancelaciones"));
                 entity.Property(e => e.Id).HasColumnType("int");
+                entity.Property(e => e.Cantidad).HasColumnType("numeric(15,3)");
                 entity.Property(e => e.Descuento).HasColumnType("float");
                 entity.Property(e => e.FechaRegistro).HasColumnType("datetime");
                 entity.Property(e => e.IdTicket).HasColumnType("bigint");
@@ -177,6 +180,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.EF
                 entity.HasKey(e => e.IdDetalleReceta).HasName("PK__DetalleR__BAA5487164628BDC");
                 entity.ToTable("DetalleRecetas");
                 entity.Property(e => e.IdDetalleReceta).HasColumnType("int");
+                entity.Property(e => e.Cantidad).HasColumnType("numeric(15,3)");
                 entity.Property(e => e.IdReceta).HasColumnType("int");
             });
 
@@ -201,6 +205,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.EF
                 entity.HasKey(e => e.Id).HasName("PK__Importes");
                 entity.ToTable("Importes");
                 entity.Property(e => e.Id).HasColumnType("bigint");
+                entity.Property(e => e.Cantidad).HasColumnType("numeric(18,0)");
                 entity.Property(e => e.IdTicket).HasColumnType("bigint");
                 entity.Property(e => e.Precio).HasColumnType("float");
                 entity.Property(e => e.Total).HasColumnType("float");
@@ -261,6 +266,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.EF
             {
                 entity.HasNoKey();
                 entity.ToTable("MovimientosInventario");
+                entity.Property(e => e.Cantidad).HasColumnType("numeric(15,3)");
                 entity.Property(e => e.FechaMovimiento).HasColumnType("datetime");
                 entity.Property(e => e.Movimiento).HasColumnType("int");
                 entity.Property(e => e.NomUsuario).IsRequired().IsUnicode(false).HasMaxLength(20);
@@ -288,6 +294,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.EF
                 entity.HasKey(e => e.IdPago).HasName("PK__Pagos__FC851A3AF3424E8F");
                 entity.ToTable("Pagos");
                 entity.Property(e => e.IdPago).HasColumnType("int");
+                entity.Property(e => e.CantidadArticulos).HasColumnType("numeric(18,3)");
                 entity.Property(e => e.FechaPago).HasColumnType("datetime");
                 entity.Property(e => e.NomUsuario).IsUnicode(false).HasMaxLength(50);
                 entity.Property(e => e.Pagode).HasColumnType("int");
@@ -373,6 +380,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.EF
                 entity.Property(e => e.Caducidades).HasColumnType("bit").HasColumnName("caducidades");
                 entity.Property(e => e.Costo).HasColumnType("float");
                 entity.Property(e => e.Descripcion).IsUnicode(false).HasMaxLength(200);
+                entity.Property(e => e.Existencia).HasColumnType("numeric(15,3)");
                 entity.Property(e => e.Gramaje).HasColumnType("bit");
                 entity.Property(e => e.IdProducto).IsRequired();
                 entity.Property(e => e.Inventario).HasColumnType("bit");
@@ -426,8 +434,10 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.EF
             modelBuilder.Entity<Reembolso>(entity =>
             {
                 entity.HasKey(e => e.Id);
-                entity.ToTable("Reembolsos");
+                // SQL Server refuses OUTPUT on a table with a trigger, so EF Core is told of it.
+                entity.ToTable("Reembolsos", t => t.HasTrigger("InsReembolso"));
                 entity.Property(e => e.Id).HasColumnType("int");
+                entity.Property(e => e.Cantidad).HasColumnType("numeric(15,3)");
                 entity.Property(e => e.Descuento).HasColumnType("float");
                 entity.Property(e => e.FechaRegistro).HasColumnType("datetime");
                 entity.Property(e => e.IdTicket).HasColumnType("bigint");
@@ -513,6 +523,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.EF
                 entity.HasKey(e => e.Id);
                 entity.ToTable("Ticket");
                 entity.Property(e => e.Id).HasColumnType("bigint");
+                entity.Property(e => e.Cantidad).HasColumnType("numeric(18,3)");
                 entity.Property(e => e.Descuento).HasColumnType("float");
                 entity.Property(e => e.IdTicket).HasColumnType("int");
                 entity.Property(e => e.NombreProducto).IsRequired().IsUnicode(false).HasMaxLength(100);
@@ -524,6 +535,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.EF
             {
                 entity.HasNoKey();
                 entity.ToView("Ticket_Cancelaciones_Reembolsos");
+                entity.Property(e => e.Cantidad).HasColumnType("numeric(21,3)");
                 entity.Property(e => e.Descuento).HasColumnType("float").HasColumnName("descuento");
                 entity.Property(e => e.IdTicket).HasColumnType("bigint");
                 entity.Property(e => e.Movimiento).IsRequired().IsUnicode(false).HasMaxLength(11);

@@ -16,7 +16,8 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
             // customers, the expense concepts and the general configuration; the new columns of
             // Productos, Ventas and Pagos; VentaNegativa in ConsProductos (and so in the temporary
             // table of ConsProductosFiltro, which takes its rows); and ConsProductosFiltroParametros,
-            // the rows of ConsProductosFiltro for one code.
+            // the rows of ConsProductosFiltro for one code. Descuentos gains its group and
+            // ConsDescuentos returns it; Importes gains the key that the model gives it.
             migrationBuilder.Sql(@"
 						USE [SistemaVentasNuevaVersion]
 						GO
@@ -91,7 +92,16 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 							[COM] [nvarchar](max) NULL DEFAULT 'COM1',
 							[BauRate] [int] NOT NULL DEFAULT 9600)
 						GO
-						ALTER TABLE [dbo].[Productos] ADD [VentaNegativa] [bit] NULL
+						ALTER TABLE [dbo].[Productos] ADD [VentaNegativa] [bit] NULL DEFAULT 0 WITH VALUES
+						GO
+						ALTER TABLE [dbo].[Descuentos] ADD [IdGrupo] [int] NOT NULL DEFAULT 0
+						GO
+						ALTER TABLE [dbo].[Importes] ADD [Id] [bigint] IDENTITY(1,1) NOT NULL CONSTRAINT [PK__Importes] PRIMARY KEY
+						GO
+						ALTER   procedure [dbo].[ConsDescuentos]
+							as
+								Select Descuentos.IdDescuento as 'ID', Descuentos.IdProducto as 'Codigo', Productos.Nombre as 'Producto', Descuentos.FechaInicio as 'Inicia', Descuentos.FechaFin as 'Termina', Descuentos.TipoDescuento, Descuentos.Descuento, isnull(Descuentos.Piezas, 0) as 'Piezas', Descuentos.IdGrupo from Descuentos 
+								Inner join Productos on Descuentos.IdProducto = Productos.IdProducto
 						GO
 						ALTER TABLE [dbo].[Ventas] ADD [Puntos] [float] NOT NULL DEFAULT 0, [IdCliente] [int] NOT NULL DEFAULT 0
 						GO
