@@ -258,6 +258,8 @@ namespace SistemaVentasWPF.View
                             // narrowed from long to int here and in the other ticket calls.
                             var ticketVenta = ventasApplication.RegistrarVenta(Properties.Settings.Default.NombreUsuario, (int)_vmModuloVentas.numTicket, _vmModuloVentas.total,
                     cobro._vmCobro.Efectivo - cobro._vmCobro.Cambio, cobro._vmCobro.Tarjeta, false, cobro._vmCobro.Transferencia, cobro._vmCobro.Cliente.id, cobro._vmCobro.Puntos);
+                            if (Properties.Settings.Default.AperturaCajon)
+                                new ImpresionServicio().AbrirCajon();
                             if (Properties.Settings.Default.TicketVenta)
                             {
                                 ImpresionServicio imp = new ImpresionServicio();

@@ -450,6 +450,8 @@ namespace SistemaVentasWPF.View
                             // received minus change. For example, 500 received with 120 change is
                             // recorded as 380.
                             long numventa = ventasApplication.RegistrarVenta(Settings.Default.NombreUsuario, (int)_vmModuloVentas.numTicket, _vmModuloVentas.total, cobro._vmCobro.Efectivo - cobro._vmCobro.Cambio, cobro._vmCobro.Tarjeta, false, cobro._vmCobro.Transferencia, cobro._vmCobro.Cliente.id, cobro._vmCobro.Puntos);
+                            if (Settings.Default.AperturaCajon)
+                                new ImpresionServicio().AbrirCajon();
                             if (Settings.Default.TicketVenta)
                             {
                                 ImpresionServicio impresionServicio = new ImpresionServicio();

@@ -51,6 +51,7 @@ namespace SistemaVentasWPF.ViewModel
             DescuentoApertura = Properties.Settings.Default.DescuentoApertura;
             MontoDescuentoApertura= Properties.Settings.Default.MontoDescuentoApertura;
             UsarBascula = Properties.Settings.Default.UsarBascula;
+            AperturaCajon = Properties.Settings.Default.AperturaCajon;
             BauRate = Properties.Settings.Default.BauRate;
             COM = Properties.Settings.Default.Com;
             NumeroMesas = Properties.Settings.Default.NumeroMesas;
@@ -104,6 +105,21 @@ namespace SistemaVentasWPF.ViewModel
             {
                 usarBascula = value;
                 OnPropertyChanged(nameof(UsarBascula));
+            }
+        }
+
+        private bool aperturaCajon;
+
+        public bool AperturaCajon
+        {
+            get
+            {
+                return aperturaCajon;
+            }
+            set
+            {
+                aperturaCajon = value;
+                OnPropertyChanged(nameof(AperturaCajon));
             }
         }
 
@@ -458,6 +474,7 @@ namespace SistemaVentasWPF.ViewModel
             Properties.Settings.Default.DescuentoApertura = DescuentoApertura;
             Properties.Settings.Default.MontoDescuentoApertura = MontoDescuentoApertura;
             Properties.Settings.Default.UsarBascula = UsarBascula;
+            Properties.Settings.Default.AperturaCajon = AperturaCajon;
             Properties.Settings.Default.BauRate = BauRate;
             Properties.Settings.Default.Com = COM;
 

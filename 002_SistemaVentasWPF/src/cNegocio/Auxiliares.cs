@@ -55,7 +55,7 @@ namespace SistemaVentasWPF.cNegocio
 
         private static bool teclaDeEdicion(Key key)
         {
-            return key == Key.Back || key == Key.Delete || key == Key.Tab || key == Key.Enter
+            return key == Key.Back || key == Key.Delete || key == Key.Tab
                 || key == Key.Left || key == Key.Right || key == Key.Home || key == Key.End;
         }
 

@@ -150,10 +150,10 @@ public partial class FormularioMovimientoInventario : UserControl
 
     private void cmbLotes_DropDownClosed(object sender, EventArgs e)
     {
-        // The expiry date follows the chosen lot. FirstOrDefault returns null if the lot is not in
-        // the filtered list.
+        // The expiry date follows the chosen lot; a typed lot that is not in the list keeps the
+        // date that the form shows.
         if (!string.IsNullOrEmpty(_vmFormularioInventario.lote))
-            _vmFormularioInventario.fecha = lotes.Where(d => d.Lote == _vmFormularioInventario.lote).FirstOrDefault().FechaCaducidad.Value;
+            _vmFormularioInventario.fecha = lotes.Where(d => d.Lote == _vmFormularioInventario.lote).FirstOrDefault()?.FechaCaducidad ?? _vmFormularioInventario.fecha;
     }
 }
 
