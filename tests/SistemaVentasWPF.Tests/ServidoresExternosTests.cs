@@ -180,19 +180,14 @@ namespace SistemaVentasWPF.Tests
             {
                 File.WriteAllText(Path.Combine(nube, "RespaldosBD", $"Abarrotes Lupita_N_2026-12-0{dia}-08-00-00.BAK"), "viejo");
             }
-            string local = "C:/SistemaVentas/BAK/";
-            if (Directory.Exists(local)) Directory.Delete(local, true);
-            Directory.CreateDirectory(local);
-            File.WriteAllText(local + "Abarrotes Lupita_N_2026-12-13-08-00-00.BAK", "respaldo de hoy");
+            // The program's own backup folder: only the file made here is removed afterwards.
+            string respaldo = "C:/SistemaVentas/BAK/Abarrotes Lupita_N_2026-12-13-08-00-00.BAK";
+            Directory.CreateDirectory(Path.GetDirectoryName(respaldo));
+            File.WriteAllText(respaldo, "respaldo de hoy");
 
-            int puerto = PuertoLibre();
-            using var servidor = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"-m pyftpdlib -i 127.0.0.1 -p {puerto} -d {nube} -u respaldo -P clave -w") { RedirectStandardError = true });
+            using var servidor = await IniciarFtp(nube);
             try
             {
-                await Esperar(() => { try { using var c = new TcpClient("127.0.0.1", puerto); return true; } catch (SocketException) { return false; } });
-                Ajustes.Default.servidorFtp = $"ftp://127.0.0.1:{puerto}/";
-                Ajustes.Default.usuarioFtp = "respaldo";
-                Ajustes.Default.contrasenaFtp = "clave";
                 Ajustes.Default.NombreNegocio = "Abarrotes Lupita";
 
                 var ftp = new FtpServices();
@@ -206,16 +201,59 @@ namespace SistemaVentasWPF.Tests
             finally
             {
                 servidor.Kill();
+                File.Delete(respaldo);
             }
         }
 
-        private static int PuertoLibre()
+        [Fact]
+        public async Task Ftp_LaActualizacionSeOfreceSoloSiEstaElSiguientePaquete()
+        {
+            string nube = Directory.CreateTempSubdirectory("ftp").FullName;
+            Directory.CreateDirectory(Path.Combine(nube, "ActualizacionesSistemaVentasWPF"));
+
+            using var servidor = await IniciarFtp(nube);
+            try
+            {
+                Assert.False(Versionamiento.NuevaVersionDisponible("2.0.0.4"));
+                File.WriteAllText(Path.Combine(nube, "ActualizacionesSistemaVentasWPF", "2-0-0-5.zip"), "paquete");
+                Assert.True(Versionamiento.NuevaVersionDisponible("2.0.0.4"));
+            }
+            finally
+            {
+                servidor.Kill();
+            }
+        }
+
+        /// <summary>
+        /// Debian's pyftpdlib serving the folder, and the program's FTP settings pointed at it. Like
+        /// the shop's FTP host, it answers SIZE in ASCII mode too (pyftpdlib alone refuses it), which
+        /// is how the update lookup asks whether a package exists.
+        /// </summary>
+        private const string ServidorFtp = @"
+import sys
+from pyftpdlib.authorizers import DummyAuthorizer
+from pyftpdlib.handlers import FTPHandler
+from pyftpdlib.servers import FTPServer
+class Manejador(FTPHandler):
+    def ftp_SIZE(self, path):
+        self._current_type = 'i'
+        FTPHandler.ftp_SIZE(self, path)
+Manejador.authorizer = DummyAuthorizer()
+Manejador.authorizer.add_user('respaldo', 'clave', sys.argv[2], perm='elradfmwMT')
+FTPServer(('127.0.0.1', int(sys.argv[1])), Manejador).serve_forever()";
+
+        private static async Task<Process> IniciarFtp(string carpeta)
         {
             var escucha = new TcpListener(System.Net.IPAddress.Loopback, 0);
             escucha.Start();
             int puerto = ((System.Net.IPEndPoint)escucha.LocalEndpoint).Port;
             escucha.Stop();
-            return puerto;
+            var servidor = Process.Start(new ProcessStartInfo("/usr/bin/python3", new[] { "-c", ServidorFtp, puerto.ToString(), carpeta }) { RedirectStandardError = true });
+            await Esperar(() => { try { using var c = new TcpClient("127.0.0.1", puerto); return true; } catch (SocketException) { return false; } });
+            Ajustes.Default.servidorFtp = $"ftp://127.0.0.1:{puerto}/";
+            Ajustes.Default.usuarioFtp = "respaldo";
+            Ajustes.Default.contrasenaFtp = "clave";
+            return servidor;
         }
     }
 }

@@ -124,9 +124,13 @@ namespace SistemaVentasWPF.View
 
                     //Respaldos locales
                     respaldoApplication.generarRespaldo();
-                    // The newest local backup goes to the cloud, which keeps the newest three.
-                    FtpServices.respaldarNube();
-                    FtpServices.BorrarRespaldosViejosNube();
+                    // The newest local backup goes to the cloud, which keeps the newest three; off
+                    // the UI thread, since each call may wait up to 300 s.
+                    Task.Run(() =>
+                    {
+                        FtpServices.respaldarNube();
+                        FtpServices.BorrarRespaldosViejosNube();
+                    });
                 }
 
                 // Loaded on every station, main or not, so ticket and device settings are

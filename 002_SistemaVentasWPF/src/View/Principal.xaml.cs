@@ -29,7 +29,6 @@ namespace SistemaVentasWPF.View
                 new MenuLateralPrincipal { titulo = "Reportes", icono = "Solid_ChartBar", Pantalla = new Reportes() },
                 new MenuLateralPrincipal { titulo = "Pagos", icono = "Solid_Donate", Pantalla = new Pagos() },
                 new MenuLateralPrincipal { titulo = "Usuarios", icono = "Solid_Users", Pantalla = new Usuarios() },
-                new MenuLateralPrincipal { titulo = "Servicios", icono = "Solid_Receipt", Pantalla = new Servicios() },
                 new MenuLateralPrincipal { titulo = "Configuración", icono = "Solid_Cogs", Pantalla = new Configuracion() },
             };
             lstMenu.SelectedIndex = 0;

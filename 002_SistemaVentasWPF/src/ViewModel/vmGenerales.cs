@@ -11,7 +11,7 @@ namespace SistemaVentasWPF.ViewModel
 {
     /// <summary>
     /// The dashboard: best sellers in the chosen range (the pie), the sales of today, of the week,
-    /// of each month of the year and of this month, and the products with low stock or no sales.
+    /// of each month of the year and of this month, and the products with low stock, close to expiry or no sales.
     /// The rows carry the names that Generales.xaml binds.
     /// </summary>
     public class vmGenerales : ObservableBase
@@ -19,11 +19,12 @@ namespace SistemaVentasWPF.ViewModel
         private TicketsApplication ticketsApplication = new TicketsApplication();
         private VentasApplication ventasApplication = new VentasApplication();
         private ProductosApplication productosApplication = new ProductosApplication();
+        private CaducidadesApplication caducidadesApplication = new CaducidadesApplication();
         private DateTime _fechaDesde = DateTime.Today.AddDays(1 - DateTime.Today.Day);
-        private DateTime _fechaHasta = DateTime.Today.AddDays(1).AddSeconds(-1);
+        private DateTime _fechaHasta = DateTime.Today.AddDays(1);
         private SeriesCollection _topVendidos = new SeriesCollection();
         private double _totalPorFecha, _totalSemanal, _ventasMenudeoPorMes;
-        private IEnumerable _listaVentasPorAnio, _listaProductosConPocaExistencia, _listaProductosSinVentas;
+        private IEnumerable _listaVentasPorAnio, _listaProductosConPocaExistencia, _listaProductosPorCaducar, _listaProductosSinVentas;
 
         public DateTime FechaDesde
         {
@@ -65,6 +66,11 @@ namespace SistemaVentasWPF.ViewModel
             get { return _listaProductosConPocaExistencia; }
             set { _listaProductosConPocaExistencia = value; OnPropertyChanged("ListaProductosConPocaExistencia"); }
         }
+        public IEnumerable ListaProductosPorCaducar
+        {
+            get { return _listaProductosPorCaducar; }
+            set { _listaProductosPorCaducar = value; OnPropertyChanged("ListaProductosPorCaducar"); }
+        }
         public IEnumerable ListaProductosSinVentas
         {
             get { return _listaProductosSinVentas; }
@@ -86,7 +92,7 @@ namespace SistemaVentasWPF.ViewModel
 
         /// <summary>
         /// The totals of each month of this year, of this month, of today and of the last seven
-        /// days, and the two product lists.
+        /// days, and the three product lists.
         /// </summary>
         public void VentasPorAnio()
         {
@@ -101,6 +107,8 @@ namespace SistemaVentasWPF.ViewModel
             ListaProductosConPocaExistencia = productosApplication.mostrarProductos()
                 .Where(d => d.Existencia <= d.InventarioMin && d.Inventario == true)
                 .Select(d => new { Productos = new { descripcion = d.Nombre }, existencia = d.Existencia }).ToList();
+            ListaProductosPorCaducar = caducidadesApplication.productosPorCaducar()
+                .Select(d => new { Productos = new { descripcion = d.Nombre }, fecha_caducidad = d.FechaCaducidad, existencia = d.Existencia }).ToList();
             ListaProductosSinVentas = productosApplication.productosSinVentas()
                 .Select(d => new { descripcion = d.Nombre, existencia = d.Existencia }).ToList();
         }

@@ -17,6 +17,7 @@ namespace SistemaVentasWPF.View.Modal
             InitializeComponent();
             vmImportes = new vmImportes();
             DataContext = vmImportes;
+            vmImportes.ConsultarDatos();
 
 
 

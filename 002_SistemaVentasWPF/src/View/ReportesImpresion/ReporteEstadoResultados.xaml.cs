@@ -17,8 +17,9 @@ namespace SistemaVentasWPF.View.ReportesImpresion
             // The view model needs the date range, so it is created in the constructor. Changing
             // the range means opening a new window.
             vm = new vmReporteEstadoResultado(desde, hasta);
-            this.DataContext = vm;
+            // The percentages raise no change, so the data is loaded before the window binds them.
             vm.CargarDatos();
+            this.DataContext = vm;
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)

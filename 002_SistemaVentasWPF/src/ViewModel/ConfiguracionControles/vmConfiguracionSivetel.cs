@@ -1,5 +1,7 @@
+using SistemaVentasWPF.cNegocio.Servicios;
 using SistemaVentasWPF.cNegocio.SistemaVentas;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
+using SistemaVentasWPF.Domain.SistemaVentas.Repo;
 using SistemaVentasWPF.Properties;
 using SistemaVentasWPF.View.Modal;
 
@@ -11,7 +13,8 @@ namespace SistemaVentasWPF.ViewModel.ConfiguracionControles
     /// </summary>
     public class vmConfiguracionSivetel : ObservableBase
     {
-        private SivetelApplication sivetelApplication = new SivetelApplication();
+        private const string URL_SIVETEL = "https://app.sivetel.com/ApiWS/";
+        private SivetelApplication sivetelApplication = new SivetelApplication(new RepoSivetel(), new SivetelServices(URL_SIVETEL));
         private string _cuenta;
         private string _usuario;
         private string _contrasena;

@@ -78,6 +78,9 @@ namespace SistemaVentasWPF.cNegocio.Servicios
 
         public void BorrarRespaldosViejosNube()
         {
+            // The shared folder holds every shop's backups: with no name the filter takes them all.
+            if (string.IsNullOrEmpty(Settings.Default.NombreNegocio))
+                return;
             try
             {
                 var request = (FtpWebRequest)WebRequest.Create(new Uri(Settings.Default.servidorFtp + "RespaldosBD/"));

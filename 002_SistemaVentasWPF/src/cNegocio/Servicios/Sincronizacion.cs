@@ -50,7 +50,22 @@ namespace SistemaVentasWPF.cNegocio.Servicios
             };
             conectar();
 
+            // The shop's sync account is created once, off the UI thread, before the first tick
+            // logs in with it.
+            new Task(() => RegistrarUsuarioPOS()).Start();
+        }
 
+        public void RegistrarUsuarioPOS()
+        {
+            try
+            {
+                sincronizacionSyncSistemaVentas.RegistrarUsuarioPOS();
+            }
+            catch (Exception ex)
+            {
+                string iex = ex.InnerException != null ? ex.InnerException.Message : "";
+                registroLogs.guardarGeneralesLog($"{ex.Message}{iex}");
+            }
         }
 
         /// <summary>
