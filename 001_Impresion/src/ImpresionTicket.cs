@@ -382,6 +382,7 @@ namespace Impresion
             // Column positions are read by index: 2 is the product name, 3 the quantity, 4 the
             // unit price and 6 the subtotal. Column 5 is never printed. Rows with fewer than 7
             // columns throw IndexOutOfRangeException.
+            int altoAnterior = sizeY;
             foreach (DataRow row in data.Rows)
             {
                 int sumx = sizeY;
@@ -397,12 +398,13 @@ namespace Impresion
                 {
                     sumx += 10;
                 }
-                // posY is pre-incremented by this row's own height, so each row starts below the
-                // previous one regardless of how tall that one was.
-                e.Graphics.DrawString(row[2].ToString(), fuente2, Brushes.Black, new RectangleF(0, posY += sumx, sizexproducto, sumx));
+                // posY is advanced by the previous row's height, so each row starts below the
+                // previous one however tall that one was.
+                e.Graphics.DrawString(row[2].ToString(), fuente2, Brushes.Black, new RectangleF(0, posY += altoAnterior, sizexproducto, sumx));
                 e.Graphics.DrawString(row[3].ToString(), fuente2, Brushes.Black, new RectangleF(precioanterior, posY, tamPrecios, sumx));
                 e.Graphics.DrawString("$" + row[4].ToString(), fuente2, Brushes.Black, new RectangleF(ivacoltam, posY, tamPrecios, sumx));
                 e.Graphics.DrawString("$" + row[6].ToString(), fuente2, Brushes.Black, new RectangleF(ventacoltam, posY, tamPrecios, sumx));
+                altoAnterior = sumx;
 
             }
             e.Graphics.DrawString(" ", fuente1, Brushes.Black, new RectangleF(0, posY += sizeY, sizeX, sizeY));
@@ -650,6 +652,7 @@ namespace Impresion
             e.Graphics.DrawString(" || CANT || PRECIO || SUBTOTAL ", fuente2, Brushes.Black, new RectangleF(ajusteprecioanterior, posY, sizeX, sizeY));
             // Uses the same column indexes as the sale ticket (2, 3, 4, 6) and the same extra
             // height for names of 22 or more characters.
+            int altoAnterior = sizeY;
             foreach (DataRow row in data.Rows)
             {
                 int sumx = sizeY;
@@ -663,10 +666,11 @@ namespace Impresion
                 {
                     sumx += 10;
                 }
-                e.Graphics.DrawString(row[2].ToString(), fuente2, Brushes.Black, new RectangleF(0, posY += sumx, sizexproducto, sumx));
+                e.Graphics.DrawString(row[2].ToString(), fuente2, Brushes.Black, new RectangleF(0, posY += altoAnterior, sizexproducto, sumx));
                 e.Graphics.DrawString(row[3].ToString(), fuente2, Brushes.Black, new RectangleF(precioanterior, posY, tamPrecios, sumx));
                 e.Graphics.DrawString("$" + row[4].ToString(), fuente2, Brushes.Black, new RectangleF(ivacoltam, posY, tamPrecios, sumx));
                 e.Graphics.DrawString("$" + row[6].ToString(), fuente2, Brushes.Black, new RectangleF(ventacoltam, posY, tamPrecios, sumx));
+                altoAnterior = sumx;
 
             }
             e.Graphics.DrawString(" ", fuente1, Brushes.Black, new RectangleF(0, posY += sizeY, sizeX, sizeY));

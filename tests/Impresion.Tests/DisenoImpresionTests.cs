@@ -101,6 +101,27 @@ namespace Impresion.Tests
         }
 
         [Fact]
+        public void NombreLargo_ElRenglonSiguienteEmpiezaDebajoDeSusDosLineas()
+        {
+            // After a wrapped name the next row starts below both its lines, whatever its own
+            // length, so the totals under it land at the same height.
+            DataTable LargoY(string segundo)
+            {
+                var lineas = Lineas(2);
+                lineas.Rows[0][2] = "Refresco de cola retornable 2 litros";
+                lineas.Rows[1][2] = segundo;
+                return lineas;
+            }
+            var encabezado = new EncabezadoViewModel { Logo = -1, Negocio = 0, NumVenta = -1, NumTicket = 1, Vendedor = 2 };
+            var pie = new EncabezadoViewModel { Logo = -1, Negocio = -1, NumVenta = -1, NumTicket = -1, Vendedor = -1 };
+            ImpresionTicket Ticket(DataTable lineas) => new ImpresionTicket(encabezado, pie, "Abarrotes Lupita", 3, 7, "Ana", lineas, 62, 100, 0, 0, 38, false, 0, "80");
+            ImpresionTicket Nota(DataTable lineas) => new ImpresionTicket(encabezado, pie, "Abarrotes Lupita", 7, "Ana", lineas, 62);
+
+            Assert.Equal(Tinta(Ticket(LargoY("Pan blanco grande de caja")).estructuraticket).abajo, Tinta(Ticket(LargoY("Pan")).estructuraticket).abajo);
+            Assert.Equal(Tinta(Nota(LargoY("Pan blanco grande de caja")).estructuraNotaComanda).abajo, Tinta(Nota(LargoY("Pan")).estructuraNotaComanda).abajo);
+        }
+
+        [Fact]
         public void Resumen_UnRenglonPorProductoVendido()
         {
             var vendidos = new DataTable();
