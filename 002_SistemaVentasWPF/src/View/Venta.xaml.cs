@@ -203,6 +203,11 @@ namespace SistemaVentasWPF.View
         private void ventanas(object sender, RoutedEventArgs e)
         {
             Button button = (Button)sender;
+            // The F keys reach here too; a button disabled for the user's level opens nothing.
+            if (!button.IsEnabled)
+            {
+                return;
+            }
             var ventana = new Modal.VentanaEmergenteVentas( new Productos(), "Productos", 910, 620);
 
             switch (button.Name)
@@ -711,7 +716,8 @@ namespace SistemaVentasWPF.View
                     }
                     // The ticket is reloaded afterwards so the grid and total show the new
                     // discounted amounts.
-                    cargarDatos((int)_vmModuloVentas.numTicket);
+                    // A fresh ticket that is not created yet is reloaded as fresh.
+                    cargarDatos(_vmModuloVentas.ticketCreado ? (int)_vmModuloVentas.numTicket : 0);
                 }
             }
             

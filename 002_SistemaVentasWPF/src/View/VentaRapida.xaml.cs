@@ -403,6 +403,11 @@ namespace SistemaVentasWPF.View
         private void ventanas(object sender, RoutedEventArgs e)
         {
             Button btn = (Button)sender;
+            // The F keys reach here too; a button disabled for the user's level opens nothing.
+            if (!btn.IsEnabled)
+            {
+                return;
+            }
             VentanaEmergenteVentas popup = new VentanaEmergenteVentas(new Productos(), "Productos", 910, 620);
             switch (btn.Name)
             {
@@ -707,7 +712,8 @@ namespace SistemaVentasWPF.View
                     }
                 }
                 // This reloads from storage so the grid and total show the discounted prices.
-                cargarDatos((int)_vmModuloVentas.numTicket);
+                // A fresh ticket that is not created yet is reloaded as fresh.
+                cargarDatos(_vmModuloVentas.ticketCreado ? (int)_vmModuloVentas.numTicket : 0);
             }
         }
 

@@ -91,6 +91,8 @@ namespace SistemaVentasWPF.View.Modal
         {
             try
             {
+                // No second Enter or click reaches the window while the points are settled.
+                IsEnabled = false;
                 await _vmCobro.UsarPuntos();
                 if(_vmCobro.Cliente.id != 0) { 
                             await _vmCobro.AcumularPuntos();
@@ -99,6 +101,7 @@ namespace SistemaVentasWPF.View.Modal
             }
             catch (Exception ex)
             {
+                IsEnabled = true;
                 notificacion = new notificacion("Error", ex.Message, "error");
                 notificacion.Show();
             }

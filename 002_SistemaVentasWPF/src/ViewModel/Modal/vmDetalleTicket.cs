@@ -101,14 +101,14 @@ namespace SistemaVentasWPF.ViewModel.Modal
             TotalVenta = (double)venta.TotalVenta;
         }
         /// <summary>
-        /// A cancellation is accepted only while the summed quantity for that code is still
-        /// positive, so no more can be cancelled than remains. When the sum is already 0 and a
+        /// A cancellation is accepted only while the summed quantity for that code still covers
+        /// it, so no more can be cancelled than remains. When the sum is already 0 and a
         /// negative refund line is passed, the matching pending refund is undone instead.
         /// </summary>
         public void agregarCancelacion(TicketCancelacionesReembolso ticketCancelacionesReembolso, int indice)
         {
             var acum = DetalleTicket.Where(d => d.Codigo == ticketCancelacionesReembolso.Codigo).Sum(d => d.Cantidad);
-            if (acum > 0)
+            if (acum > 0 && acum + ticketCancelacionesReembolso.Cantidad >= 0)
             {
                 ticketCancelacionesReembolso.Movimiento = "Cancelacion";
                 DetalleTicket.Add(ticketCancelacionesReembolso);
@@ -135,13 +135,13 @@ namespace SistemaVentasWPF.ViewModel.Modal
             TotalVenta = Math.Round((double)DetalleTicket.Sum(d => d.Total).Value, 2);
         }
         /// <summary>
-        /// Mirror of agregarCancelacion: refunds are accepted while quantity remains, and at 0 a
-        /// matching pending cancellation is undone.
+        /// Mirror of agregarCancelacion: refunds are accepted while the remaining quantity covers
+        /// them, and at 0 a matching pending cancellation is undone.
         /// </summary>
         public void agregarReembolso(TicketCancelacionesReembolso ticketCancelacionesReembolso, int indice)
         {
             var acum = DetalleTicket.Where(d => d.Codigo == ticketCancelacionesReembolso.Codigo).Sum(d => d.Cantidad);
-            if (acum > 0)
+            if (acum > 0 && acum + ticketCancelacionesReembolso.Cantidad >= 0)
             {
                 ticketCancelacionesReembolso.Movimiento = "Reembolso";
                 DetalleTicket.Add(ticketCancelacionesReembolso);

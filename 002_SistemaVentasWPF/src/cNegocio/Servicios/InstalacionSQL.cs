@@ -13,7 +13,8 @@ namespace SistemaVentasWPF.cNegocio.Servicios
         {
             Process process = new Process();
             process.StartInfo.FileName = "cmd.exe";
-            process.StartInfo.Arguments = "/C " + Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + @"\SQL2019-SSEI-Expr.exe ";
+            process.StartInfo.ArgumentList.Add("/C");
+            process.StartInfo.ArgumentList.Add(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + @"\SQL2019-SSEI-Expr.exe");
             process.StartInfo.UseShellExecute = false;
             process.Start();
         }
@@ -22,7 +23,8 @@ namespace SistemaVentasWPF.cNegocio.Servicios
         {
             Process process = new Process();
             process.StartInfo.FileName = "cmd.exe";
-            process.StartInfo.Arguments = "/C " + Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + rutaArchivo;
+            process.StartInfo.ArgumentList.Add("/C");
+            process.StartInfo.ArgumentList.Add(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + rutaArchivo);
             process.StartInfo.UseShellExecute = false;
             process.Start();
         }

@@ -642,11 +642,11 @@ namespace SistemaVentasWPF.cNegocio.Servicios
                     else
                     {
                         // When the service has an alert for this product its stored copy is posted
-                        // back as is, so the fields of obj are ignored; only when data is null is
-                        // obj itself posted.
+                        // back with the days of obj; only when data is null is obj itself posted.
                         if (objResponse.data != null)
                         {
                             newObj = objResponse.data;
+                            newObj.Dias = obj.Dias;
                         }
                         else
                         {

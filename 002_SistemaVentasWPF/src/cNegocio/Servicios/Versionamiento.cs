@@ -114,15 +114,16 @@ namespace SistemaVentasWPF.cNegocio.Servicios
 
                     if (MessageBox.Show("¿Desea descargar la actualización?", "Nueva versión disponible", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                     {
-                        // The download runs on its own task, and the application exit is requested
-                        // straight after it starts.
+                        // The download runs on its own task, and the application shuts down once it
+                        // has ended.
                         Task tsk = new Task(() =>
                         {
                             ftpServices.DescargaActualizacion(version);
                         });
 
                         tsk.Start();
-                        System.Windows.Forms.Application.Exit();
+                        await tsk;
+                        System.Windows.Application.Current.Shutdown();
 
                         
                     }

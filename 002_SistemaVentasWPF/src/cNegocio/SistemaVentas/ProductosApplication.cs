@@ -105,15 +105,14 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
             Producto producto = repProductos.actualizarProducto(actProdcuto, idProductoTemp);
             SyncProducto sync = new SyncProducto { IdProducto = actProdcuto.IdProducto, Actualizar = true };
             SistemaVentasWPF.Domain.SistemaVentasSync.EF.Producto productoSync = null;
-            // Read outside the try, so a business with no IdNegocioOnline throws here even when
-            // Sincronizar is off.
-            int negocio = negocioApplication.GetNegocio().IdNegocioOnline.Value;
             try
             {
                 
                 if (Settings.Default.Sincronizar == true)
                 {
-                    
+                    // Read only when syncing, so a business with no IdNegocioOnline can still
+                    // update its products.
+                    int negocio = negocioApplication.GetNegocio().IdNegocioOnline.Value;
                     productoSync = syncProducto.consultarProducto(actProdcuto.IdProducto, negocio);
                     // When the sale code was changed, the cloud row under the previous code is
                     // deleted so the cloud does not keep both codes.
@@ -151,14 +150,14 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
         }
 
         /// <summary>
-        /// Errors from both the local delete and the cloud delete are logged and swallowed, so the
-        /// caller gets no signal of failure.
+        /// Errors from the local delete reach the caller; errors from the cloud delete are logged
+        /// and swallowed.
         /// </summary>
         public void EliminarProducto(string codigo)
         {
+            repProductos.eliminarProducto(codigo);
             try
             {
-                repProductos.eliminarProducto(codigo);
                 if (Settings.Default.Sincronizar == true)
                 {
                     syncProducto.eliminarProducto(codigo, negocioApplication.GetNegocio().IdNegocioOnline.Value);
@@ -194,7 +193,7 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
 
         /// <summary>
         /// async void: callers cannot await it or observe exceptions, so every failure must be
-        /// handled in the catch below.
+        /// handled in the catches below.
         /// </summary>
         public async void SincronizarProductos()
         {
@@ -204,33 +203,39 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
                 var idNegocio = negocioApplication.GetNegocio().IdNegocioOnline.Value;
                 foreach (var sync in syncProductos)
                 {
-                    Producto producto = detalleProducto(sync.IdProducto);
-                    var prodSync = syncProducto.consultarProducto(sync.IdProducto, idNegocio);
-
-                    // The cloud state overrides the queued flag: an existing cloud row is always
-                    // updated, otherwise registered.
-                    if (prodSync != null)
+                    // Each entry has its own try, so one failing product does not hold back the rest.
+                    try
                     {
-                        sync.Actualizar = true;
-                    }
+                        Producto producto = detalleProducto(sync.IdProducto);
+                        var prodSync = syncProducto.consultarProducto(sync.IdProducto, idNegocio);
 
-                    // The queue row is re-read before removal so the entity passed to Eliminar
-                    // comes from the repository.
-                    var task = new System.Threading.Tasks.Task<SyncProducto>(() => repoSyncProducto.Buscar(sync.IdProducto));
-                    if (sync.Actualizar.Value)
-                    {
-                        syncProducto.actualizarProducto(producto, idNegocio);
-                    }
-                    else
-                    {
-                        syncProducto.registrarProducto(producto, idNegocio);
-                    }
+                        // The cloud state overrides the queued flag: an existing cloud row is always
+                        // updated, otherwise registered.
+                        sync.Actualizar = prodSync != null;
 
-                    #region eliminarSync
-                    task.Start();
-                    var sinc = await task;
-                    repoSyncProducto.Eliminar(sinc);
-                    #endregion
+                        // The queue row is re-read before removal so the entity passed to Eliminar
+                        // comes from the repository.
+                        var task = new System.Threading.Tasks.Task<SyncProducto>(() => repoSyncProducto.Buscar(sync.IdProducto));
+                        if (sync.Actualizar.Value)
+                        {
+                            syncProducto.actualizarProducto(producto, idNegocio);
+                        }
+                        else
+                        {
+                            syncProducto.registrarProducto(producto, idNegocio);
+                        }
+
+                        #region eliminarSync
+                        task.Start();
+                        var sinc = await task;
+                        repoSyncProducto.Eliminar(sinc);
+                        #endregion
+                    }
+                    catch (Exception ex)
+                    {
+                        string exM = ex.InnerException != null ? ex.InnerException.Message : "";
+                        registroLogs.guardarGeneralesLog(ex.Message + exM);
+                    }
 
                 }
 

@@ -276,8 +276,9 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
         }
 
         /// <summary>
-        /// The close is stored locally first; sync failures never undo it. On an error the last
-        /// line reached is queued in the sync table for Sincronizar to retry.
+        /// The close is stored locally first; sync failures never undo it. A line that fails is
+        /// queued in the sync table for Sincronizar to retry, and the lines after it are still
+        /// pushed.
         /// </summary>
         public void cerrarTicket(int idTicket)
         {
@@ -290,21 +291,28 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
                     var ticketCR = repoTickets.consTicketCR(idTicket);
                     foreach (var item in ticketCR)
                     {
-                        // Nullable fields from the query are read with .Value, so a null here
-                        // raises and lands in the catch.
-                        var ticket = new Ticket
+                        syncTicket = new SyncTicket { IdProducto = item.Codigo, IdTicket = item.IdTicket, Actualizar = false };
+                        try
                         {
-                            IdTicket = (int)item.IdTicket.Value,
-                            IdProducto = item.Codigo,
-                            Descuento = (double)item.Descuento.Value,
-                            Precio = (double)item.Precio.Value,
-                            Total = (double)item.Total.Value,
-                            Cantidad = item.Cantidad.Value,
-                            NombreProducto = item.Nombre,
-                        };
-                        syncTicket.IdProducto = item.Codigo;
-                        syncTicket.IdTicket = item.IdTicket;
-                        syncApplication.registrarTicket(ticket, negocioApplication.GetNegocio().IdNegocioOnline.Value);
+                            // Nullable fields from the query are read with .Value, so a null here
+                            // raises and lands in the catch.
+                            var ticket = new Ticket
+                            {
+                                IdTicket = (int)item.IdTicket.Value,
+                                IdProducto = item.Codigo,
+                                Descuento = (double)item.Descuento.Value,
+                                Precio = (double)item.Precio.Value,
+                                Total = (double)item.Total.Value,
+                                Cantidad = item.Cantidad.Value,
+                                NombreProducto = item.Nombre,
+                            };
+                            syncApplication.registrarTicket(ticket, negocioApplication.GetNegocio().IdNegocioOnline.Value);
+                        }
+                        catch (Exception ex)
+                        {
+                            repoSync.Registrar(syncTicket);
+                            registroLogs.guardarGeneralesLog(ex.Message);
+                        }
                     }
                 }
             }
@@ -422,7 +430,7 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
                 {
                     item.Actualizar = true;
                 }
-                if (item.Actualizar.Value)
+                if (item.Actualizar == true)
                 {
                     syncApplication.actualizarTicket(ticket, idNegocioOnline);
                 }

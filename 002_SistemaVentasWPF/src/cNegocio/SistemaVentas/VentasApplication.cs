@@ -259,7 +259,8 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
                 var detalleProducto = productosApplication.detalleProducto(productoFiltro.IdProducto);
                 if (item.Cantidad > productoFiltro.Existencia)
                 {
-                    if (detalleProducto.Inventario.Value && !detalleProducto.VentaNegativa.Value)
+                    // A recipe has no product row, so it is never blocked here.
+                    if (detalleProducto != null && detalleProducto.Inventario.Value && !detalleProducto.VentaNegativa.Value)
                     {
                         throw new Exception("Algunos de los productos no cuentan con existencia");
                     }

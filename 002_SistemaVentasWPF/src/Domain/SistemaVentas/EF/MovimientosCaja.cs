@@ -66,8 +66,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.EF
         /// </summary>
         UsuarioApplication usuarioApplication = new();
         /// <summary>
-        /// Null until set, and the getter then throws; assigning null also throws because of
-        /// value.Value.
+        /// Null until set; a value is kept rounded to 2 decimals.
         /// </summary>
         private double? efectivo;
 
@@ -75,11 +74,11 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.EF
         {
             get
             {
-                return (double?)Math.Round((decimal)efectivo.Value, 2);
+                return efectivo == null ? null : (double?)Math.Round((decimal)efectivo.Value, 2);
             }
             set
             {
-                efectivo = (double?)Math.Round((decimal)value.Value, 2);
+                efectivo = value == null ? null : (double?)Math.Round((decimal)value.Value, 2);
             }
         }
     }

@@ -16,10 +16,10 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
             // its quantity, while a refund leaves stock alone. Both recompute TotalVenta from
             // Ticket_Cancelaciones_Reembolsos and add the row's Total to Efectivo.
             // IngresarInventario always logs the movement, but movement 5 leaves stock unchanged.
-            // In both procedures the product rows whose SubProducto equals @id are updated after
-            // the parent, so they read the parent's new stock. For example, a parent at 10
-            // receiving 2 becomes 12, and its sub-products become 14. RetirarInventario logs the
-            // quantity as a negative value.
+            // In both procedures the product rows whose SubProducto equals @id get the same
+            // quantity on their own stock. For example, a parent at 10 receiving 2 becomes 12,
+            // and a sub-product at 4 becomes 6. RetirarInventario logs the quantity as a negative
+            // value.
             migrationBuilder.Sql(@"
             ALTER   trigger [dbo].[InsCancelaciones] 
                 on [dbo].[Cancelaciones]
@@ -70,7 +70,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 					if (@Movimiento!=5)
 						BEGIN
 							update Productos set Existencia = @cantidad+(select Existencia from Productos where IdProducto= @id) where IdProducto = @id
-							update Productos set Existencia = @cantidad+(select Existencia from Productos where IdProducto= @id) where IdProducto in (select IdProducto from Productos where SubProducto=@id)
+							update Productos set Existencia = @cantidad+Existencia where IdProducto in (select IdProducto from Productos where SubProducto=@id)
 						END
                 GO
 
@@ -79,7 +79,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
                 as
 	                insert MovimientosInventario values(@id,@NomUs,@Movimiento,@fecha,@cantidad*-1)
 	                update Productos set Existencia = (select Existencia from Productos where IdProducto= @id)-@cantidad where IdProducto = @id
-	                update Productos set Existencia = (select Existencia from Productos where IdProducto= @id)-@cantidad where IdProducto in (select IdProducto from Productos where SubProducto=@id)
+	                update Productos set Existencia = Existencia-@cantidad where IdProducto in (select IdProducto from Productos where SubProducto=@id)
 				GO
             ");
         }

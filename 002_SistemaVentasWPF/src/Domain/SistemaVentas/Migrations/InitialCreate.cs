@@ -771,7 +771,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 						SET QUOTED_IDENTIFIER ON
 						GO
 						CREATE procedure [dbo].[ActProductos]
-										@id varchar(100), @Nom Varchar(100), @Desc varchar(20), @marca varchar(20), @precio float,@sub numeric,@cost numeric,@inv bit,@gram bit,@cad bit, @max int, @min int, @vntInd bit,@proSec bigint
+										@id varchar(100), @Nom Varchar(100), @Desc varchar(20), @marca varchar(20), @precio float,@sub varchar(100),@cost float,@inv bit,@gram bit,@cad bit, @max int, @min int, @vntInd bit,@proSec varchar(100)
 									as
 										update Productos Set Nombre=@Nom,Descripcion=@Desc,Marca=@marca,Precio=@precio,Subproducto=@sub,Costo=@cost,Inventario=@inv,Gramaje=@gram,caducidades = @cad,inventario_max = @max, inventario_min=@min,Venta_Individual = @vntInd, Producto_Secundario = @proSec where IdProducto=@id
 						GO
@@ -924,7 +924,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 																		Marca varchar(20) NULL,
 																		Precio float NOT NULL,
 																		Existencia numeric(15, 3) NOT NULL,
-																		Subproducto bigint NULL,
+																		Subproducto varchar(100) NULL,
 																		Costo float NULL,
 																		Inventario bit NULL,
 																		Gramaje bit NULL,
@@ -932,7 +932,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 																		inventario_max int NULL,
 																		inventario_min int NULL,
 																		Venta_Individual bit NULL,
-																		Producto_Secundario bigint NULL);
+																		Producto_Secundario varchar(100) NULL);
 
 																		insert into #tempProductos exec ConsProductos;
 
@@ -1111,7 +1111,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 									as
 										insert MovimientosInventario values(@id,@NomUs,@Movimiento,@fecha,@cantidad)
 										update Productos set Existencia = @cantidad+(select Existencia from Productos where IdProducto= @id) where IdProducto = @id
-										update Productos set Existencia = @cantidad+(select Existencia from Productos where IdProducto= @id) where IdProducto in (select IdProducto from Productos where SubProducto=@id)
+										update Productos set Existencia = @cantidad+Existencia where IdProducto in (select IdProducto from Productos where SubProducto=@id)
 						GO
 						/****** Object:  StoredProcedure [dbo].[InsConteo]    Script Date: 05/01/2023 04:20:48 p. m. ******/
 						SET ANSI_NULLS ON
@@ -1123,9 +1123,9 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 									as
 										declare @IdConteo bigint;
 										declare @iteracion int;
-										if (select top(1) IdConteo from Conteos where FechaConteo<@FechaConteo order by (1) desc) != 0
+										if (select top(1) IdConteo from Conteos where FechaConteo<@FechaConteo order by IdConteo desc) != 0
 											Begin
-												set @IdConteo = (select top(1) IdConteo from Conteos where FechaConteo<@FechaConteo order by (1) desc) + 1			
+												set @IdConteo = (select top(1) IdConteo from Conteos where FechaConteo<@FechaConteo order by IdConteo desc) + 1			
 											end	
 										else
 											begin
@@ -1175,7 +1175,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 						SET QUOTED_IDENTIFIER ON
 						GO
 						CREATE procedure [dbo].[InsProductos]
-										@id varchar(100), @Nom Varchar(100), @Desc varchar(20), @marca varchar(20), @precio float, @exis numeric,@sub varchar(100),@cost numeric,@inv bit,@gram bit,@cad bit, @max int, @min int, @vntInd bit,@proSec varchar(100)
+										@id varchar(100), @Nom Varchar(100), @Desc varchar(20), @marca varchar(20), @precio float, @exis numeric(15,3),@sub varchar(100),@cost float,@inv bit,@gram bit,@cad bit, @max int, @min int, @vntInd bit,@proSec varchar(100)
 									as
 										insert Productos values(@id,@nom,@Desc,@marca,@precio,@exis,@sub,@cost,@inv,@gram,@cad, @max, @min, @vntInd,@proSec)
 						GO
@@ -1220,7 +1220,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 						GO
 
 						create procedure [dbo].[RegReceta]
-						@IdProducto bigint, @Nombre varchar(30),
+						@IdProducto varchar(100), @Nombre varchar(30),
 							@Descripcion varchar(20) ,	
 							@Precio float
 						as
@@ -1256,6 +1256,8 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 										ERROR_PROCEDURE(),
 										ERROR_MESSAGE(),
 										GETDATE());
+									/* El error llega a quien registró la venta*/
+									THROW;
 
 								END CATCH
 
@@ -1279,7 +1281,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 						CREATE procedure [dbo].[ResTicket]
 										@idTic int, @idPro varchar(100),@Cant numeric, @Prec float, @Desc float, @Total float
 									as
-										IF(select COUNT(IdProducto) from Ticket where IdTicket=@idTic and IdProducto=@idPro)>1
+										IF(select Cantidad from Ticket where IdTicket=@idTic and IdProducto=@idPro)>1
 											BEGIN
 												update Ticket set Cantidad=@Cant, Descuento=@Desc,Total=@Total where IdTicket=@idTic and IdProducto=@idPro
 												print 2
@@ -1299,7 +1301,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 									as
 										insert MovimientosInventario values(@id,@NomUs,@Movimiento,@fecha,@cantidad*-1)
 										update Productos set Existencia = (select Existencia from Productos where IdProducto= @id)-@cantidad where IdProducto = @id
-										update Productos set Existencia = (select Existencia from Productos where IdProducto= @id)-@cantidad where IdProducto in (select IdProducto from Productos where SubProducto=@id)
+										update Productos set Existencia = Existencia-@cantidad where IdProducto in (select IdProducto from Productos where SubProducto=@id)
 						GO
 						/****** Object:  StoredProcedure [dbo].[VentaImporte]    Script Date: 05/01/2023 04:20:48 p. m. ******/
 						SET ANSI_NULLS ON

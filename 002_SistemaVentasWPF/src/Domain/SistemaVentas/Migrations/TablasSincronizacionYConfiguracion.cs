@@ -130,7 +130,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 																		Marca varchar(20) NULL,
 																		Precio float NOT NULL,
 																		Existencia numeric(15, 3) NOT NULL,
-																		Subproducto bigint NULL,
+																		Subproducto varchar(100) NULL,
 																		Costo float NULL,
 																		Inventario bit NULL,
 																		Gramaje bit NULL,
@@ -138,7 +138,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 																		inventario_max int NULL,
 																		inventario_min int NULL,
 																		Venta_Individual bit NULL,
-																		Producto_Secundario bigint NULL,
+																		Producto_Secundario varchar(100) NULL,
 																		VentaNegativa bit NULL);
 
 																		insert into #tempProductos exec ConsProductos;
@@ -167,7 +167,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 																		Marca varchar(20) NULL,
 																		Precio float NOT NULL,
 																		Existencia numeric(15, 3) NOT NULL,
-																		Subproducto bigint NULL,
+																		Subproducto varchar(100) NULL,
 																		Costo float NULL,
 																		Inventario bit NULL,
 																		Gramaje bit NULL,
@@ -175,7 +175,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Migrations
 																		inventario_max int NULL,
 																		inventario_min int NULL,
 																		Venta_Individual bit NULL,
-																		Producto_Secundario bigint NULL,
+																		Producto_Secundario varchar(100) NULL,
 																		VentaNegativa bit NULL);
 
 																		insert into #tempProductos exec ConsProductos;

@@ -64,8 +64,8 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             return ncancelacion;
         }
         /// <summary>
-        /// Matches on IdCancelacion and IdNegocio and writes back the same two values, so only a
-        /// matching row is touched; with no match it returns null.
+        /// Matches on IdCancelacion and IdNegocio and writes back the other fields; with no match
+        /// it returns null.
         /// </summary>
         public Cancelacion actualizarCancelacion(Cancelacion Cancelacion)
         {
@@ -80,6 +80,14 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
                     {
                         regEditar.IdNegocio = Cancelacion.IdNegocio;
                         regEditar.IdCancelacion = Cancelacion.IdCancelacion;
+                        regEditar.FechaRegistro = Cancelacion.FechaRegistro;
+                        regEditar.IdUsuario = Cancelacion.IdUsuario;
+                        regEditar.IdTicket = Cancelacion.IdTicket;
+                        regEditar.IdProducto = Cancelacion.IdProducto;
+                        regEditar.Cantidad = Cancelacion.Cantidad;
+                        regEditar.Precio = Cancelacion.Precio;
+                        regEditar.Descuento = Cancelacion.Descuento;
+                        regEditar.Total = Cancelacion.Total;
 
                         dcontext.SaveChanges();
                     }

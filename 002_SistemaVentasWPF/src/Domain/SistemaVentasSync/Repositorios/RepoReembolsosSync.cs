@@ -67,13 +67,19 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             {
                 using (var DB = new melranexc_sistemaventasSyncContext())
                 {
-                    // The lookup uses the same two keys that are then written back, so the update
-                    // only reassigns the values it matched on.
                     Reembolso nReembolso = DB.Reembolsos.Where(d => d.IdReembolso == Reembolso.IdReembolso && d.IdNegocio == Reembolso.IdNegocio).FirstOrDefault();
                     if (nReembolso != null)
                     {
                         nReembolso.IdNegocio = Reembolso.IdNegocio;
                         nReembolso.IdReembolso = Reembolso.IdReembolso;
+                        nReembolso.FechaRegistro = Reembolso.FechaRegistro;
+                        nReembolso.IdUsuario = Reembolso.IdUsuario;
+                        nReembolso.IdTicket = Reembolso.IdTicket;
+                        nReembolso.IdProducto = Reembolso.IdProducto;
+                        nReembolso.Cantidad = Reembolso.Cantidad;
+                        nReembolso.Precio = Reembolso.Precio;
+                        nReembolso.Descuento = Reembolso.Descuento;
+                        nReembolso.Total = Reembolso.Total;
                         DB.SaveChanges();  //save all changes in db context to db
                     }
                     // Null is returned when no refund matched, and nothing is saved in that case.

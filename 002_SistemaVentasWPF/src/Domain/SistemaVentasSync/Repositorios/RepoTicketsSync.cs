@@ -81,13 +81,17 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             {
                 using (var DB = new melranexc_sistemaventasSyncContext())
                 {
-                    // The lookup and the assignments below use the same id and business values, so
-                    // the saved row is left unchanged.
-                    Ticket NuevoTicket = DB.Tickets.Where(d => d.IdTicket == Ticket.IdTicket && d.IdNegocio == Ticket.IdNegocio).FirstOrDefault();
+                    // A ticket has one row per product, so the product is part of the lookup.
+                    Ticket NuevoTicket = DB.Tickets.Where(d => d.IdTicket == Ticket.IdTicket && d.IdNegocio == Ticket.IdNegocio && d.IdProducto == Ticket.IdProducto).FirstOrDefault();
                     if (NuevoTicket != null)
                     {
                         NuevoTicket.IdNegocio = Ticket.IdNegocio;
                         NuevoTicket.IdTicket = Ticket.IdTicket;
+                        NuevoTicket.NomProducto = Ticket.NomProducto;
+                        NuevoTicket.Cantidad = Ticket.Cantidad;
+                        NuevoTicket.Precio = Ticket.Precio;
+                        NuevoTicket.Descuento = Ticket.Descuento;
+                        NuevoTicket.Total = Ticket.Total;
                           DB.SaveChanges();  //save all changes in db context to db
                     }
                     // Null is returned when no ticket matched; an empty Ticket is returned only
