@@ -128,5 +128,23 @@ namespace SistemaVentasWPF.Tests
             pago.caja = null;
             Assert.False(pago.validar());
         }
+
+        [Fact]
+        public void PagoServicio_PideServicioReferenciaYMontoPositivo()
+        {
+            // The service is picked last, as the form allows.
+            var pago = new vmPagosServiciosSivetel { Referencia = "0123456789", Monto = 150 };
+            Assert.False(pago.formularioOk);
+
+            pago.Servicio = new SistemaVentasWPF.cNegocio.Modelos.Data { codigo = "TELMEX", nombre = "Telmex" };
+            Assert.True(pago.formularioOk);
+
+            pago.Monto = -50;
+            Assert.Equal("INDICA UN MONTO MAYOR A 0", pago.mensajeError);
+
+            pago.Monto = 150;
+            pago.Referencia = "";
+            Assert.False(pago.formularioOk);
+        }
     }
 }

@@ -28,18 +28,19 @@ namespace SistemaVentasWPF.View
 
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private async void Button_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                // CargarDatos runs on a worker thread. An exception thrown inside it stays in the
-                // task and never reaches this catch.
+                // CargarDatos runs on a worker thread; awaiting it brings its exception to this
+                // catch.
                 Task t = new Task(
                     () =>
                     {
                         vmPagos.CargarDatos();
                     });
                 t.Start();
+                await t;
             }
             catch (Exception ex)
             {
@@ -53,7 +54,7 @@ namespace SistemaVentasWPF.View
 
         }
 
-        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        private async void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             // A new view model is made on each load and bound before its data starts loading.
             vmPagos = new vmPagos();
@@ -66,6 +67,7 @@ namespace SistemaVentasWPF.View
                         vmPagos.CargarDatos();
                     });
                 t.Start();
+                await t;
             }
             catch (Exception ex)
             {

@@ -47,7 +47,7 @@ namespace SistemaVentasWPF.View
 
         /// <summary>
         /// Loads products off the UI thread and publishes them through the view model; async void,
-        /// so a failure in mostrarProductos is not caught here.
+        /// so a failure in mostrarProductos is shown here.
         /// </summary>
         private async void cargarDatos()
         {
@@ -64,7 +64,15 @@ namespace SistemaVentasWPF.View
 
             // Replacing the whole list raises one PropertyChanged, which rebinds the grid and
             // drops any search filter applied to dtg.
-            vmProductos.Productos = await tarea;
+            try
+            {
+                vmProductos.Productos = await tarea;
+            }
+            catch (Exception ex)
+            {
+                notificacion = new notificacion("Error", ex.Message, "error");
+                notificacion.Show();
+            }
             vmProductos.MensajeCargando = "";
         }
 
@@ -187,17 +195,16 @@ namespace SistemaVentasWPF.View
                         sl.SetCellValue(fila, 4, temp.Marca);
                         sl.SetCellValue(fila, 5, temp.Precio);
                         sl.SetCellValue(fila, 6, temp.Existencia);
-                        // .Value on these nullable fields throws when a product has no value,
-                        // which ends the export in the catch below and saves no file.
-                        sl.SetCellValue(fila, 7, (double)temp.Costo.Value);
-                        sl.SetCellValue(fila, 8, temp.Inventario.Value);
-                        sl.SetCellValue(fila, 9, temp.Gramaje.Value);
+                        // A product with no value in these nullable fields exports 0 or false.
+                        sl.SetCellValue(fila, 7, (double)temp.Costo.GetValueOrDefault());
+                        sl.SetCellValue(fila, 8, temp.Inventario.GetValueOrDefault());
+                        sl.SetCellValue(fila, 9, temp.Gramaje.GetValueOrDefault());
                         sl.SetCellValue(fila, 10, temp.Caducidades);
-                        sl.SetCellValue(fila, 11, temp.InventarioMax.Value);
-                        sl.SetCellValue(fila, 12, temp.InventarioMin.Value);
-                        sl.SetCellValue(fila, 13, temp.VentaIndividual.Value);
+                        sl.SetCellValue(fila, 11, temp.InventarioMax.GetValueOrDefault());
+                        sl.SetCellValue(fila, 12, temp.InventarioMin.GetValueOrDefault());
+                        sl.SetCellValue(fila, 13, temp.VentaIndividual.GetValueOrDefault());
                         sl.SetCellValue(fila, 14, temp.ProductoSecundario);
-                        sl.SetCellValue(fila, 15, temp.VentaNegativa.Value);
+                        sl.SetCellValue(fila, 15, temp.VentaNegativa.GetValueOrDefault());
                         fila++;
                     }
 
@@ -277,9 +284,9 @@ namespace SistemaVentasWPF.View
 
                 tarea.Start();
 
-                // Sets ItemsSource directly, overriding the Productos binding until cargarDatos
-                // publishes a new list.
-                dtg.ItemsSource = await tarea;
+                // SetCurrentValue keeps the Productos binding, so the grid shows the results until
+                // cargarDatos publishes a new list.
+                dtg.SetCurrentValue(DataGrid.ItemsSourceProperty, await tarea);
             }
         }
     }

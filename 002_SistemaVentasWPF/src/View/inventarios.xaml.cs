@@ -95,9 +95,9 @@ namespace SistemaVentasWPF.View
         private void txtBuscar_TextChanged(object sender, TextChangedEventArgs e)
         {
             string input = txtBuscar.Text;
-            // This sets dtg.ItemsSource directly, replacing the ProductosBusqueda binding, so
-            // later changes to ProductosBusqueda would no longer reach the grid.
-            dtg.ItemsSource = new ObservableCollection<Producto>(vmProductos.Productos.FindAll(d => d.Nombre.ToLower().Contains(input.ToLower()) || d.IdProducto.ToString().Contains(input)));
+            // SetCurrentValue keeps the ProductosBusqueda binding, so later changes to
+            // ProductosBusqueda still reach the grid.
+            dtg.SetCurrentValue(DataGrid.ItemsSourceProperty, new ObservableCollection<Producto>(vmProductos.Productos.FindAll(d => d.Nombre.ToLower().Contains(input.ToLower()) || d.IdProducto.ToString().Contains(input))));
         }
 
         private void btnEditar_Click(object sender, RoutedEventArgs e)

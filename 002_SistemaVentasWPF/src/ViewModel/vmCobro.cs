@@ -207,9 +207,9 @@ namespace SistemaVentasWPF.ViewModel
                 {
                     Cliente = _cliente;
                     // Builds a short display name from the first four letters of the given name
-                    // and the initials of both surnames. Substring(1, 3) throws when the given
-                    // name has fewer than four characters.
-                    AbreviaturaNombre = $"{Cliente.Nombres.Substring(0, 1).ToUpper()}{Cliente.Nombres.Substring(1, 3)}... {Cliente.ApellidoPaterno.Substring(0, 1).ToUpper()}... {Cliente.ApellidoMaterno.Substring(0, 1).ToUpper()}... ";
+                    // and the initials of both surnames; a shorter or missing name gives what it
+                    // has.
+                    AbreviaturaNombre = $"{string.Concat((Cliente.Nombres ?? "").Take(1)).ToUpper()}{string.Concat((Cliente.Nombres ?? "").Skip(1).Take(3))}... {string.Concat((Cliente.ApellidoPaterno ?? "").Take(1)).ToUpper()}... {string.Concat((Cliente.ApellidoMaterno ?? "").Take(1)).ToUpper()}... ";
                     ValidacionPuntos();
                 }
                 else{

@@ -162,8 +162,8 @@ namespace SistemaVentasWPF.ViewModel
             set { 
                 grupoSeleccionado = value; 
                 OnPropertyChanged(nameof(GrupoSeleccionado)); 
-                // Changing the selected group reloads that group's products at once. A null
-                // selection would throw inside ConsProductosDeGrupo.
+                // Changing the selected group reloads that group's products at once; with no group
+                // selected the list is empty.
                 ConsProductosDeGrupo();
             }
         }
@@ -429,7 +429,7 @@ namespace SistemaVentasWPF.ViewModel
         }
         public void ConsProductosDeGrupo()
         {
-            Productos = gruposApplication.consProductosDeGrupo(GrupoSeleccionado.IdGrupo);
+            Productos = GrupoSeleccionado == null ? new List<ConsProductosFiltro>() : gruposApplication.consProductosDeGrupo(GrupoSeleccionado.IdGrupo);
         }
 
 
@@ -593,6 +593,10 @@ namespace SistemaVentasWPF.ViewModel
 
             WebBrowser browser = new WebBrowser();
             browser.Navigate("C:\\SistemaVentas\\Prueba.pdf");
+            // The browser shows the PDF in its own window and is released when that closes.
+            Window vistaPrevia = new Window { Title = "Vista previa", Content = browser, Width = 450, Height = 700 };
+            vistaPrevia.Closed += (s, e) => browser.Dispose();
+            vistaPrevia.Show();
         }
 
         /// <summary>

@@ -138,9 +138,8 @@ namespace SistemaVentasWPF.ViewModel
         public bool UsaGrupos
         {
             get { return _UsaGrupos; }
-            // MostrarGrupos and MostrarProductos read this flag but raise no change notice of
-            // their own, so the view sees the switch only when those properties are read again.
-            set { _UsaGrupos = value; OnPropertyChanged("UsaGrupos"); validaciones(); }
+            // MostrarGrupos and MostrarProductos read this flag, so their change is announced too.
+            set { _UsaGrupos = value; OnPropertyChanged("UsaGrupos"); OnPropertyChanged("MostrarGrupos"); OnPropertyChanged("MostrarProductos"); validaciones(); }
         }
         public Grupo Grupo
         {

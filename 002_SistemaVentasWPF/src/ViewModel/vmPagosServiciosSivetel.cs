@@ -11,8 +11,8 @@ using SistemaVentasWPF.Domain.SistemaVentas.Repo;
 namespace SistemaVentasWPF.ViewModel
 {
     /// <summary>
-    /// Validation runs after every edit to Monto or Referencia. The first failing rule becomes the
-    /// displayed error.
+    /// Validation runs after every edit to Servicio, Monto or Referencia. The first failing rule
+    /// becomes the displayed error.
     /// </summary>
     public class vmPagosServiciosSivetelValidaciones : AbstractValidator<vmPagosServiciosSivetel>
     {
@@ -21,14 +21,11 @@ namespace SistemaVentasWPF.ViewModel
             RuleFor(d => d.Servicio)
             .NotEmpty().WithMessage("Debes seleccionar un servicio");
 
-            // NotNull still lets an empty reference through. The Servicio rule is only checked
-            // when Monto or Referencia changes.
             RuleFor(d => d.Referencia)
-            .NotNull().WithMessage("Indica un una referencia");
+            .NotEmpty().WithMessage("Indica un una referencia");
 
-            // A negative amount also passes this rule.
             RuleFor(d => d.Monto)
-            .NotEqual(0).WithMessage("Indica un monto mayor a 0");
+            .GreaterThan(0).WithMessage("Indica un monto mayor a 0");
         }
     }
     public class vmPagosServiciosSivetel:ObservableBase
@@ -82,7 +79,7 @@ namespace SistemaVentasWPF.ViewModel
         public Data Servicio
         {
             get { return _servicio; }
-            set { _servicio = value; OnPropertyChanged(nameof(Servicio));  }
+            set { _servicio = value; OnPropertyChanged(nameof(Servicio)); Validaciones(); }
         }
 
         public void ConsultarServivios()

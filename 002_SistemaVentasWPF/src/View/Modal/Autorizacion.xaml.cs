@@ -131,7 +131,17 @@ namespace SistemaVentasWPF.View.Modal
             }
             catch (Exception)
             {
-                Conectar();
+                // Only a connection that could not start is tried again, a few seconds later and
+                // while the window is open; that call registers the answer handler.
+                if (connection.State == HubConnectionState.Disconnected)
+                {
+                    await Task.Delay(5000);
+                    if (IsVisible)
+                    {
+                        Conectar();
+                    }
+                    return;
+                }
             }
 
             connection.On<string>("Autorizacion", (respuesta) =>

@@ -68,7 +68,7 @@ namespace SistemaVentasWPF.View.Modal
             {
                 if (e.Key == Key.Enter)
                 {
-                    productoSeleccionado = busquedaProducto.data[dtg.SelectedIndex];
+                    productoSeleccionado = (ConsProductosFiltro)dtg.SelectedItem;
                     DialogResult = true;
                 }
             }
@@ -91,7 +91,7 @@ namespace SistemaVentasWPF.View.Modal
         {
             if (dtg.SelectedItems.Count == 1)
             {
-                productoSeleccionado = busquedaProducto.data[dtg.SelectedIndex];
+                productoSeleccionado = (ConsProductosFiltro)dtg.SelectedItem;
                 DialogResult = true;
             }
         }

@@ -45,6 +45,11 @@ public partial class FormularioDescuentos : UserControl
         cargarDatos();
         cmbTipos.ItemsSource = tipoDescuentos;
         vmFormularioDescuento = vmFormulario;
+        // cargarDatos read the default view model, so a discount by groups loads them here.
+        if (vmFormularioDescuento.UsaGrupos)
+        {
+            vmFormularioDescuento.ConsultarGrupos();
+        }
         DataContext = vmFormularioDescuento;
 
     }

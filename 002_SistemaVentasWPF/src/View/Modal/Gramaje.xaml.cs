@@ -81,8 +81,10 @@ namespace SistemaVentasWPF.View.Modal
         private void PuertoSerie_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             string datos = _puertoSerie.ReadExisting();
-            // Invoke blocks this serial thread until the UI thread has applied the reading.
-            _dispatcher.Invoke(() => _data.Cantidad = Convert.ToDecimal(datos)); // se actualiza el objeto y se ejecuta en base al hilo de la ventana
+            // Invoke blocks this serial thread until the UI thread has applied the reading. A
+            // chunk that is not a number is skipped, since an exception here would end the program.
+            if (decimal.TryParse(datos.Trim(), out decimal peso))
+                _dispatcher.Invoke(() => _data.Cantidad = peso); // se actualiza el objeto y se ejecuta en base al hilo de la ventana
 
         }
 

@@ -43,9 +43,10 @@ namespace SistemaVentasWPF.cNegocio.Servicios
             connection.Closed += async (error) =>
             {
                 // Waits a random 0 to 4 whole seconds before reconnecting, so terminals that lost
-                // the same server do not all reconnect at the same moment.
+                // the same server do not all reconnect at the same moment. conectar also joins the
+                // shop's group again.
                 await Task.Delay(new Random().Next(0, 5) * 1000);
-                await connection.StartAsync();
+                conectar();
 
             };
             conectar();
@@ -76,8 +77,8 @@ namespace SistemaVentasWPF.cNegocio.Servicios
         /// </summary>
         async public void ejecutarSincronizacion(object sender, EventArgs e)
         {
-            // Restarts the hub connection if the retry in conectar was not running, so pushed
-            // updates resume at the next tick.
+            // Restarts the hub connection after a failed conectar, so pushed updates resume at
+            // the next tick.
             if (connection.State == HubConnectionState.Disconnected)
             {
                 conectar();
@@ -248,12 +249,13 @@ namespace SistemaVentasWPF.cNegocio.Servicios
  
                     await connection.StartAsync();
                     // Joins the server group named after this shop, so pushed updates reach only
-                    // terminals of the same shop. The Closed handler's restart does not repeat
-                    // this call.
+                    // terminals of the same shop.
                     await connection.InvokeAsync("Agregar_A_Grupo", Properties.Settings.Default.NombreNegocio);
-                    // Handlers are registered on every successful call to conectar. The Closed
-                    // handler restarts the connection without calling conectar, so these
-                    // registrations are kept from the first success.
+                    // Each successful call to conectar registers the handlers again, so the
+                    // earlier ones are removed first and every pushed update runs once.
+                    connection.Remove("Actualizacion");
+                    connection.Remove("ActualizaProducto");
+                    connection.Remove("ConfirmarConexion");
                     connection.On<string, double, int,string,string,DateTime>("Actualizacion", (producto, cantidad, movimiento,idUsuario,lote, fecha ) =>
                     {
 
@@ -345,9 +347,8 @@ namespace SistemaVentasWPF.cNegocio.Servicios
             }
             catch (Exception)
             {
-                // A failed start retries at once with no delay and no limit, for as long as the
-                // server cannot be reached.
-                conectar();
+                // A failed start is tried again by the next tick, which calls conectar while the
+                // connection is down.
             }
 
         }

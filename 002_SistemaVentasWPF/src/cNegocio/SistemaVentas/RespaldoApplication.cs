@@ -32,10 +32,11 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
                 string nombreRespaldo = negocioApplication.GetNegocio().Nombre + "_N_" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss");
                 repoRespaldo.crearRespaldo(nombreRespaldo);
             }
-            catch
+            catch (System.Exception ex)
             {
-                registroLogs.guardarGeneralesLog("ocurrió un error en generarRespaldo");
-                throw new System.Exception("No existe negocio registrado");            
+                // The cause is logged; only a missing business is reported as such.
+                registroLogs.guardarGeneralesLog("ocurrió un error en generarRespaldo " + ex.Message);
+                throw new System.Exception(negocioApplication.GetNegocio() == null ? "No existe negocio registrado" : ex.Message);
             }
 
         }

@@ -43,7 +43,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Repo
             using (var db = new SistemaVentasContext())
             {
 
-                user = db.Usuarios.Find("Activo", estatus);
+                user = db.Usuarios.Where(d => d.Activo == estatus).FirstOrDefault();
             }
             return user;
         }

@@ -133,9 +133,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Repo
                 }
             }
 
-            // det is a fresh empty object, not the updated entity; callers get none of
-            // actDetalle's values back.
-            return det;
+            return actDetalle;
         }
 
         public void eliminarDetalle(int idDetalle, bool sincronizar)

@@ -73,9 +73,9 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             }
             catch(Exception ex)
             {
-                // Any other error is only logged, and the method then returns an empty Producto
-                // instead of throwing.
+                // Any other error is logged and raised.
                 registroLogs.guardarGeneralesLog(ex.Message + (ex.InnerException != null ? ex.InnerException.Message : ""));
+                throw;
             }
             return nproducto2;
         }
@@ -110,7 +110,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
                         regEditar.VentaNegativa = producto.VentaNegativa;
                         dcontext.SaveChanges();
                     }
-                    // Null when no row matched; an empty Producto when a general error was logged.
+                    // Null when no row matched; a general error is logged and raised.
                     mproducto = regEditar;
                 }
             }
@@ -125,6 +125,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             catch (Exception ex)
             {
                 registroLogs.guardarGeneralesLog(ex.Message + (ex.InnerException != null ? ex.InnerException.Message : ""));
+                throw;
             }
             return mproducto;
         }
@@ -155,9 +156,9 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             }
             catch (Exception ex)
             {
-                // Errors other than the two database ones are logged and swallowed, so callers get
-                // an empty Producto.
+                // Errors other than the two database ones are logged and raised.
                 registroLogs.guardarGeneralesLog(ex.Message + (ex.InnerException != null ? ex.InnerException.Message : ""));
+                throw;
             }
             return nproducto;
         }

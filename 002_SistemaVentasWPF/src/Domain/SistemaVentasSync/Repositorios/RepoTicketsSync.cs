@@ -71,6 +71,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             catch (Exception e)
             {
                 registroLogs.guardarGeneralesLog(e.Message + (e.InnerException != null ? e.InnerException.Message : ""));
+                throw;
             }
             return nuevoTicket;
         }
@@ -94,8 +95,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
                         NuevoTicket.Total = Ticket.Total;
                           DB.SaveChanges();  //save all changes in db context to db
                     }
-                    // Null is returned when no ticket matched; an empty Ticket is returned only
-                    // after a logged failure.
+                    // Null is returned when no ticket matched; a failure is logged and raised.
                     TicketActualizado = NuevoTicket;
                 }
             }
@@ -110,6 +110,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             catch (Exception e)
             {
                 registroLogs.guardarGeneralesLog(e.Message + (e.InnerException != null ? e.InnerException.Message : ""));
+                throw;
             }
             return TicketActualizado;
         }
@@ -139,6 +140,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             {
                 var mensaje = e.Message + (e.InnerException != null ? e.InnerException.Message : "");
                 registroLogs.guardarGeneralesLog(mensaje);
+                throw;
             }
             return nuevoTicket;
         }

@@ -9,7 +9,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
 {
     /// <summary>
     /// Errors other than entity SQL or EF Core update errors are logged through the field declared
-    /// at the end of the class and swallowed, and the placeholder Venta is returned.
+    /// at the end of the class and raised again.
     /// </summary>
     public class RepoVentasSync
     {
@@ -60,6 +60,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             catch(Exception e)
             {
                 registroLogs.guardarGeneralesLog(e.Message + (e.InnerException != null ? e.InnerException.Message : ""));
+                throw;
             }
             return nuevoVenta;
         }
@@ -88,8 +89,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
                         nVenta.IdVenta = venta.IdVenta;
                         DB.SaveChanges();
                     }
-                    // Null is returned when no sale matched; the placeholder is returned when a
-                    // failure was logged.
+                    // Null is returned when no sale matched; a failure is logged and raised.
                     ventaActualizado = nVenta;
                 }
             }
@@ -104,6 +104,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             catch(Exception e)
             {
                 registroLogs.guardarGeneralesLog(e.Message + (e.InnerException != null ? e.InnerException.Message : ""));
+                throw;
             }
             return ventaActualizado;
         }
@@ -132,6 +133,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentasSync.Repositorios
             catch(Exception e)
             {
                 registroLogs.guardarGeneralesLog(e.Message + (e.InnerException != null ? e.InnerException.Message : ""));
+                throw;
             }
             return nuevoVenta;
         }
