@@ -168,9 +168,8 @@ namespace SistemaVentasWPF.View
             {
                 if (dtg.SelectedItem != null)
                 {
-                    // The row is looked up in data by SelectedIndex, so the grid must show data in
-                    // its own order, without sorting or filtering.
-                    var codigo = _vmModuloVentas.data[dtg.SelectedIndex].Codigo;
+                    // The selected row itself, so a sorted grid still names the right line.
+                    var codigo = ((TicketCancelacionesReembolso)dtg.SelectedItem).Codigo;
 
                     // Top-up and service lines cannot be removed or changed once added, because
                     // their amount comes from an external transaction that must be completed by
@@ -563,7 +562,7 @@ namespace SistemaVentasWPF.View
                 if (dtg.SelectedItem != null)
                 {
                     int index = dtg.SelectedIndex;
-                    var codigo = _vmModuloVentas.data[index].Codigo;
+                    var codigo = ((TicketCancelacionesReembolso)dtg.SelectedItem).Codigo;
                     if (codigo == "RECARGAS" || codigo == "PAGOSERVICIOSS")
                         throw new Exception(codigo + " no se puede modificar debes terminar la transacción");
                     _vmModuloVentas.idProducto = codigo.ToString();
@@ -596,7 +595,7 @@ namespace SistemaVentasWPF.View
                 if (dtg.SelectedItem != null)
                 {
                     int index = dtg.SelectedIndex;
-                    var codigo = _vmModuloVentas.data[index].Codigo;
+                    var codigo = ((TicketCancelacionesReembolso)dtg.SelectedItem).Codigo;
                     if (codigo == "RECARGAS" || codigo == "PAGOSERVICIOSS")
                         throw new Exception(codigo + " no se puede modificar debes terminar la transacción");
                     _vmModuloVentas.idProducto = codigo.ToString();

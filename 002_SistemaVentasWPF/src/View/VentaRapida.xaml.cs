@@ -286,9 +286,8 @@ namespace SistemaVentasWPF.View
             {
                 if (dtg.SelectedItem != null)
                 {
-                    // The row is found by the grid's selected index. This relies on the grid
-                    // showing data in the same order.
-                    string idProducto = _vmModuloVentas.data[dtg.SelectedIndex].Codigo;
+                    // The selected row itself, so a sorted grid still names the right line.
+                    string idProducto = ((TicketCancelacionesReembolso)dtg.SelectedItem).Codigo;
                     // Top-up and bill-payment lines stand for a completed external transaction and
                     // cannot be removed or changed on the ticket.
                     if (idProducto == "RECARGAS" || idProducto == "PAGOSERVICIOSS")
@@ -568,7 +567,7 @@ namespace SistemaVentasWPF.View
                     // The index is kept because reloading the ticket replaces the grid items and
                     // loses the selection. It is restored after the update.
                     int index = dtg.SelectedIndex;
-                    string idProducto = _vmModuloVentas.data[index].Codigo;
+                    string idProducto = ((TicketCancelacionesReembolso)dtg.SelectedItem).Codigo;
                     if (idProducto == "RECARGAS" || idProducto == "PAGOSERVICIOSS")
                     {
                         throw new Exception(idProducto + " no se puede modificar debes terminar la transacción");
@@ -602,7 +601,7 @@ namespace SistemaVentasWPF.View
                 if (dtg.SelectedItem != null)
                 {
                     int index = dtg.SelectedIndex;
-                    string idProducto = _vmModuloVentas.data[index].Codigo;
+                    string idProducto = ((TicketCancelacionesReembolso)dtg.SelectedItem).Codigo;
                     if (idProducto == "RECARGAS" || idProducto == "PAGOSERVICIOSS")
                     {
                         throw new Exception(idProducto + " no se puede modificar debes terminar la transacción");

@@ -35,7 +35,8 @@ namespace SistemaVentasWPF.View.Modal
             if (dtg.SelectedItem != null)
             {
                 TicketCancelacionesReembolso _ticket = (TicketCancelacionesReembolso)dtg.SelectedItem;
-                int index = dtg.SelectedIndex;
+                // The line's place in DetalleTicket, which a sorted grid does not change.
+                int index = _vmDetalleTicket.DetalleTicket.IndexOf(_ticket);
                 // A copy is built so the grid row bound to _ticket is not changed.
                 TicketCancelacionesReembolso ticket = new TicketCancelacionesReembolso();
 
