@@ -116,7 +116,6 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Repo
 
         public DetalleReceta actDetalle(DetalleReceta actDetalle, bool sincronizar)
         {
-            DetalleReceta det = new DetalleReceta();
             using (var db = new SistemaVentasContext())
             {
                 db.Entry(actDetalle).State = EntityState.Modified;
