@@ -103,7 +103,7 @@ namespace Impresion
         /// Feeds estructuraticket. The encabezado, pie, NombreNegocio and data arguments are all
         /// dereferenced while printing, so null for any of them throws NullReferenceException.
         /// </summary>
-        public ImpresionTicket(EncabezadoViewModel _encabezado, EncabezadoViewModel _pie, string _NombreNegocio, double _numeroVenta, double _numeroTicket, string _nombreUsuario, DataTable _data, double _Total, double _Efectivo, double _Tarjeta, double _Transferencia, double _Cambio, bool _MercadoPago, int _IdMercadoPago, string _tamanio_imp = "80", bool reeimpresion = false, bool _esCopia = false, bool _conComision = false, double _comision = 0, bool _brpoints = false, double _puntosAcumulados = 0, double _puntosUtilizados = 0, double _saldoPuntos = 0, double _puntosPesos = 0)
+        public ImpresionTicket(EncabezadoViewModel _encabezado, EncabezadoViewModel _pie, string _NombreNegocio, double _numeroVenta, double _numeroTicket, string _nombreUsuario, DataTable _data, double _Total, double _Efectivo, double _Tarjeta, double _Transferencia, double _Cambio, bool _MercadoPago, int _IdMercadoPago, string _tamanio_imp = "80", bool _reimpresion = false, bool _esCopia = false, bool _conComision = false, double _comision = 0, bool _brpoints = false, double _puntosAcumulados = 0, double _puntosUtilizados = 0, double _saldoPuntos = 0, double _puntosPesos = 0)
         {
             this.encabezado = _encabezado;
             this.pie = _pie;
@@ -120,7 +120,7 @@ namespace Impresion
             this.Cambio = _Cambio;
             this.MercadoPago = _MercadoPago;
             this.IdMercadoPago = _IdMercadoPago;
-            this.Reimpresion = reeimpresion;
+            this.Reimpresion = _reimpresion;
             this.EsCopia = _esCopia;
             this.ConComision = _conComision;
             this.Comision = _comision;
@@ -367,7 +367,7 @@ namespace Impresion
             // The body starts one line below the lowest header element, because the first
             // separator pre-increments posY.
             posY = mayorstring;
-            int ajusteprecioanterior = (110 * int.Parse(size)) / 80;
+            int ajustexcolumnas = (110 * int.Parse(size)) / 80;
 
             e.Graphics.DrawString("*****************************************************", fuente1, Brushes.Black, new RectangleF(0, posY += sizeY, sizeX, sizeY));
 
@@ -378,33 +378,33 @@ namespace Impresion
             }
             e.Graphics.DrawString("Producto", fuente2, Brushes.Black, new RectangleF(0, posY += sizeY, sizeX, sizeY));
             // Drawn on the same y as "Producto", so posY is not advanced here.
-            e.Graphics.DrawString(" || CANT || PRECIO || SUBTOTAL ", fuente2, Brushes.Black, new RectangleF(ajusteprecioanterior, posY, sizeX, sizeY));
+            e.Graphics.DrawString(" || CANT || PRECIO || SUBTOTAL ", fuente2, Brushes.Black, new RectangleF(ajustexcolumnas, posY, sizeX, sizeY));
             // Column positions are read by index: 2 is the product name, 3 the quantity, 4 the
             // unit price and 6 the subtotal. Column 5 is never printed. Rows with fewer than 7
             // columns throw IndexOutOfRangeException.
             int altoAnterior = sizeY;
             foreach (DataRow row in data.Rows)
             {
-                int sumx = sizeY;
+                int altoRenglon = sizeY;
                 int sizexproducto = (125 * int.Parse(size)) / 80;
                 int tamPrecios = (54 * int.Parse(size)) / 80;
-                int precioanterior = (130 * int.Parse(size)) / 80;
-                int ivacoltam = (170 * int.Parse(size)) / 80;
+                int cantidadcoltam = (130 * int.Parse(size)) / 80;
+                int preciocoltam = (170 * int.Parse(size)) / 80;
                 int ventacoltam = (230 * int.Parse(size)) / 80;
 
                 // Names of 22 or more characters wrap, so that row is 10 units taller (30 instead
                 // of 20 at width 80). The next row then starts lower.
                 if (row[2].ToString().Length >= 22)
                 {
-                    sumx += 10;
+                    altoRenglon += 10;
                 }
                 // posY is advanced by the previous row's height, so each row starts below the
                 // previous one however tall that one was.
-                e.Graphics.DrawString(row[2].ToString(), fuente2, Brushes.Black, new RectangleF(0, posY += altoAnterior, sizexproducto, sumx));
-                e.Graphics.DrawString(row[3].ToString(), fuente2, Brushes.Black, new RectangleF(precioanterior, posY, tamPrecios, sumx));
-                e.Graphics.DrawString("$" + row[4].ToString(), fuente2, Brushes.Black, new RectangleF(ivacoltam, posY, tamPrecios, sumx));
-                e.Graphics.DrawString("$" + row[6].ToString(), fuente2, Brushes.Black, new RectangleF(ventacoltam, posY, tamPrecios, sumx));
-                altoAnterior = sumx;
+                e.Graphics.DrawString(row[2].ToString(), fuente2, Brushes.Black, new RectangleF(0, posY += altoAnterior, sizexproducto, altoRenglon));
+                e.Graphics.DrawString(row[3].ToString(), fuente2, Brushes.Black, new RectangleF(cantidadcoltam, posY, tamPrecios, altoRenglon));
+                e.Graphics.DrawString("$" + row[4].ToString(), fuente2, Brushes.Black, new RectangleF(preciocoltam, posY, tamPrecios, altoRenglon));
+                e.Graphics.DrawString("$" + row[6].ToString(), fuente2, Brushes.Black, new RectangleF(ventacoltam, posY, tamPrecios, altoRenglon));
+                altoAnterior = altoRenglon;
 
             }
             e.Graphics.DrawString(" ", fuente1, Brushes.Black, new RectangleF(0, posY += sizeY, sizeX, sizeY));
@@ -644,33 +644,33 @@ namespace Impresion
             }
             // The body starts one line below the lowest header element.
             posY = mayorstring;
-            int ajusteprecioanterior = (110 * int.Parse(size)) / 80;
+            int ajustexcolumnas = (110 * int.Parse(size)) / 80;
 
             e.Graphics.DrawString("*****************************************************", fuente1, Brushes.Black, new RectangleF(0, posY += sizeY, sizeX, sizeY));
             e.Graphics.DrawString("NOTA", fuente, Brushes.Black, new RectangleF(0, posY += sizeY, sizeX, sizeY));
             e.Graphics.DrawString("Producto", fuente2, Brushes.Black, new RectangleF(0, posY += sizeY, sizeX, sizeY));
-            e.Graphics.DrawString(" || CANT || PRECIO || SUBTOTAL ", fuente2, Brushes.Black, new RectangleF(ajusteprecioanterior, posY, sizeX, sizeY));
+            e.Graphics.DrawString(" || CANT || PRECIO || SUBTOTAL ", fuente2, Brushes.Black, new RectangleF(ajustexcolumnas, posY, sizeX, sizeY));
             // Uses the same column indexes as the sale ticket (2, 3, 4, 6) and the same extra
             // height for names of 22 or more characters.
             int altoAnterior = sizeY;
             foreach (DataRow row in data.Rows)
             {
-                int sumx = sizeY;
+                int altoRenglon = sizeY;
                 int sizexproducto = (125 * int.Parse(size)) / 80;
                 int tamPrecios = (54 * int.Parse(size)) / 80;
-                int precioanterior = (130 * int.Parse(size)) / 80;
-                int ivacoltam = (170 * int.Parse(size)) / 80;
+                int cantidadcoltam = (130 * int.Parse(size)) / 80;
+                int preciocoltam = (170 * int.Parse(size)) / 80;
                 int ventacoltam = (230 * int.Parse(size)) / 80;
 
                 if (row[2].ToString().Length >= 22)
                 {
-                    sumx += 10;
+                    altoRenglon += 10;
                 }
-                e.Graphics.DrawString(row[2].ToString(), fuente2, Brushes.Black, new RectangleF(0, posY += altoAnterior, sizexproducto, sumx));
-                e.Graphics.DrawString(row[3].ToString(), fuente2, Brushes.Black, new RectangleF(precioanterior, posY, tamPrecios, sumx));
-                e.Graphics.DrawString("$" + row[4].ToString(), fuente2, Brushes.Black, new RectangleF(ivacoltam, posY, tamPrecios, sumx));
-                e.Graphics.DrawString("$" + row[6].ToString(), fuente2, Brushes.Black, new RectangleF(ventacoltam, posY, tamPrecios, sumx));
-                altoAnterior = sumx;
+                e.Graphics.DrawString(row[2].ToString(), fuente2, Brushes.Black, new RectangleF(0, posY += altoAnterior, sizexproducto, altoRenglon));
+                e.Graphics.DrawString(row[3].ToString(), fuente2, Brushes.Black, new RectangleF(cantidadcoltam, posY, tamPrecios, altoRenglon));
+                e.Graphics.DrawString("$" + row[4].ToString(), fuente2, Brushes.Black, new RectangleF(preciocoltam, posY, tamPrecios, altoRenglon));
+                e.Graphics.DrawString("$" + row[6].ToString(), fuente2, Brushes.Black, new RectangleF(ventacoltam, posY, tamPrecios, altoRenglon));
+                altoAnterior = altoRenglon;
 
             }
             e.Graphics.DrawString(" ", fuente1, Brushes.Black, new RectangleF(0, posY += sizeY, sizeX, sizeY));
@@ -795,10 +795,10 @@ namespace Impresion
             {
                 int sizexproducto = (98 * int.Parse(size)) / 80;
                 int tamPrecios = (54 * int.Parse(size)) / 80;
-                int ivacoltam = (155 * int.Parse(size)) / 80;
+                int cantidadcoltam = (155 * int.Parse(size)) / 80;
                 int ventacoltam = (225 * int.Parse(size)) / 80;
                 e.Graphics.DrawString(row[0].ToString(), fuente2, Brushes.Black, new RectangleF(0, posY += sizeY, sizexproducto, sizeY));
-                e.Graphics.DrawString(row[1].ToString(), fuente2, Brushes.Black, new RectangleF(ivacoltam, posY, tamPrecios, sizeY));
+                e.Graphics.DrawString(row[1].ToString(), fuente2, Brushes.Black, new RectangleF(cantidadcoltam, posY, tamPrecios, sizeY));
                 e.Graphics.DrawString("$" + row[3].ToString(), fuente2, Brushes.Black, new RectangleF(ventacoltam, posY, tamPrecios, sizeY));
             }
             e.Graphics.DrawString(" ", fuente1, Brushes.Black, new RectangleF(0, posY += sizeY, sizeX, sizeY));
