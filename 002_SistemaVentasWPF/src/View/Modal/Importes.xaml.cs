@@ -30,7 +30,7 @@ namespace SistemaVentasWPF.View.Modal
             // CommandParameter carries the row Id, bound as a long.
             long id = (long)((Button)sender).CommandParameter;
             var resultado = vmImportes.Importes.Where(d => d.Id == id).FirstOrDefault();
-            new FormularioPago(resultado.Total,2,resultado.Cantidad, id, (long)resultado.IdTicket).ShowDialog();
+            new FormularioPago(resultado.Total,2,resultado.Cantidad, id, resultado.IdTicket).ShowDialog();
             // ShowDialog blocks until payment closes; the list is then re-queried so it shows the
             // current state.
             vmImportes.ConsultarDatos();

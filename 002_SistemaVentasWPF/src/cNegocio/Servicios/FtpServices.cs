@@ -55,7 +55,7 @@ namespace SistemaVentasWPF.cNegocio.Servicios
                 Stream ftpStream = request.GetRequestStream();
                 FileStream file = File.OpenRead(files[files.Count() - 1].FullName);
                 byte[] buffer = new byte[1024];
-                double total = (double)file.Length;
+                double total = file.Length;
                 int byteRead = 0;
                 double byteUpload = 0;
 
@@ -63,7 +63,7 @@ namespace SistemaVentasWPF.cNegocio.Servicios
                 {
                     byteRead = file.Read(buffer, 0, 1024);
                     ftpStream.Write(buffer, 0, byteRead);
-                    byteUpload += (double)byteRead;
+                    byteUpload += byteRead;
                     double Progress = byteUpload * 100.0 / total;
                 } while (byteRead != 0);
 

@@ -13,7 +13,7 @@ namespace SistemaVentasWPF.cNegocio.Servicios
 {
     public class ImpresionServicio
     {
-        public void impticket(string texto, List<TicketCancelacionesReembolso> ticket, double Total = 150, double Efectivo = 50, double Tarjeta = 50, double Transferencia = 50, double cambio = 0, int NumeroVenta = 1, int NumeroTicket = 1, bool MercadoPago = false, int IdMercadoPago = 0, bool prueba = true, bool reeimpresion = false, bool _conComision = false, double _comision = 0, bool _brpoints = false, double _puntosAcumulados = 0.0, double _puntosUtilizados = 0.0, double _saldoPuntos = 0.0, double _puntosPesos = 0)
+        public void impticket(string texto, List<TicketCancelacionesReembolso> ticket, double Total = 150, double Efectivo = 50, double Tarjeta = 50, double Transferencia = 50, double cambio = 0, int NumeroVenta = 1, int NumeroTicket = 1, bool MercadoPago = false, int IdMercadoPago = 0, bool prueba = true, bool reimpresion = false, bool _conComision = false, double _comision = 0, bool _brpoints = false, double _puntosAcumulados = 0.0, double _puntosUtilizados = 0.0, double _saldoPuntos = 0.0, double _puntosPesos = 0)
         {
             string[] Encabezado = Properties.Settings.Default.Encabezado.Cast<string>().ToArray();
             string[] PiePagina = Properties.Settings.Default.PiedePagina.Cast<string>().ToArray();
@@ -23,14 +23,14 @@ namespace SistemaVentasWPF.cNegocio.Servicios
             string nombreNegocio = Properties.Settings.Default.NombreNegocio;
             string nombreUsuario = Properties.Settings.Default.NombreUsuario;
             Auxiliares aux = new Auxiliares();
-            ImpresionTicket imprimir = new ImpresionTicket(Encab, PieP, nombreNegocio, (double)NumeroVenta, NumeroTicket, nombreUsuario, aux.ToDataTable<TicketCancelacionesReembolso>(ticket), Total, Efectivo, Tarjeta, Transferencia, cambio, MercadoPago, IdMercadoPago, tamanioTicket, reeimpresion, false, _conComision: _conComision, _comision: _comision, _brpoints: _brpoints, _puntosAcumulados: _puntosAcumulados, _puntosUtilizados: _puntosUtilizados, _saldoPuntos: _saldoPuntos, _puntosPesos: _puntosPesos);
+            ImpresionTicket imprimir = new ImpresionTicket(Encab, PieP, nombreNegocio, NumeroVenta, NumeroTicket, nombreUsuario, aux.ToDataTable<TicketCancelacionesReembolso>(ticket), Total, Efectivo, Tarjeta, Transferencia, cambio, MercadoPago, IdMercadoPago, tamanioTicket, reimpresion, false, _conComision: _conComision, _comision: _comision, _brpoints: _brpoints, _puntosAcumulados: _puntosAcumulados, _puntosUtilizados: _puntosUtilizados, _saldoPuntos: _saldoPuntos, _puntosPesos: _puntosPesos);
             string directorioActual = @"C:\SistemaVentas\Prueba.pdf";
 
             imprimir.imprimirTicket(prueba, directorioActual);
 
             if (Properties.Settings.Default.ImprimirCopia)
             {
-                ImpresionTicket copia = new ImpresionTicket(Encab, PieP, nombreNegocio, (double)NumeroVenta, NumeroTicket, nombreUsuario, aux.ToDataTable<TicketCancelacionesReembolso>(ticket), Total, Efectivo, Tarjeta, Transferencia, cambio, MercadoPago, IdMercadoPago, tamanioTicket, reeimpresion, true, _conComision: _conComision, _comision: _comision, _brpoints: _brpoints, _puntosAcumulados: _puntosAcumulados, _puntosUtilizados: _puntosUtilizados, _saldoPuntos: _saldoPuntos, _puntosPesos: _puntosPesos);
+                ImpresionTicket copia = new ImpresionTicket(Encab, PieP, nombreNegocio, NumeroVenta, NumeroTicket, nombreUsuario, aux.ToDataTable<TicketCancelacionesReembolso>(ticket), Total, Efectivo, Tarjeta, Transferencia, cambio, MercadoPago, IdMercadoPago, tamanioTicket, reimpresion, true, _conComision: _conComision, _comision: _comision, _brpoints: _brpoints, _puntosAcumulados: _puntosAcumulados, _puntosUtilizados: _puntosUtilizados, _saldoPuntos: _saldoPuntos, _puntosPesos: _puntosPesos);
                 string directorioActualc = @"C:\SistemaVentas\Prueba.pdf";
 
                 copia.imprimirTicket(prueba, directorioActualc);

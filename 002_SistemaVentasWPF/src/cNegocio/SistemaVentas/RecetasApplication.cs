@@ -67,9 +67,7 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
 
         public Receta actualizarReceta(Receta actReceta)
         {
-            Receta receta = new Receta();
-            
-            receta = repoRecetas.actualizarReceta(actReceta);
+            Receta receta = repoRecetas.actualizarReceta(actReceta);
 
             try
             {

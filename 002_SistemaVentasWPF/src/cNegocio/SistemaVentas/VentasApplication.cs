@@ -193,7 +193,7 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
                     });
                 }
 
-                if ((bool)dProducto.Caducidades)
+                if (dProducto.Caducidades)
                 {
                     // Uses only unexpired batches with stock, earliest expiry first, so the oldest
                     // stock is consumed first.
@@ -201,14 +201,13 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
                     decimal cantidad = (decimal)ticket.Cantidad;
                     foreach (Caducidade cad in lote)
                     {
-                        Caducidade caducidadActualizar = new();
-                        caducidadActualizar = cad;
+                        Caducidade caducidadActualizar = cad;
                         // A batch holding no more than what is still owed is emptied whole and the
                         // rest carries on to the next batch.
                         if (cad.Existencia <= cantidad && cad.Existencia > 0)
                         {
-                            caducidadActualizar.Existencia = (decimal)cad.Existencia;
-                            cantidad = cantidad - (decimal)cad.Existencia;
+                            caducidadActualizar.Existencia = cad.Existencia;
+                            cantidad = cantidad - cad.Existencia;
 
                         }
                         else
@@ -217,10 +216,10 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
                             // batch 10, owed 4: 4 is subtracted and the loop keeps only if 10 - 4
                             // is not 0.
                             caducidadActualizar.Existencia = cantidad;
-                            cantidad = (decimal)cad.Existencia - cantidad;
+                            cantidad = cad.Existencia - cantidad;
                         }
-                        // The quantity set on the copy is what actLote subtracts, because of the
-                        // '-' sign.
+                        // The quantity set on caducidadActualizar is what actLote subtracts, because
+                        // of the '-' sign.
                         caducidadesApplication.actLote(caducidadActualizar, '-');
                         if (cantidad == 0)
                         {

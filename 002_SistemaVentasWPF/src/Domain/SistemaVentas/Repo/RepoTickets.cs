@@ -159,7 +159,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Repo
             Cancelacione cancelacion = new Cancelacione { };
             using (SistemaVentasWPF.Domain.SistemaVentas.EF.SistemaVentasContext db = new SistemaVentasContext())
             {
-                cancelacion = db.Cancelaciones.Where(d => d.Id == (int)idCancelacion).FirstOrDefault();
+                cancelacion = db.Cancelaciones.Where(d => d.Id == idCancelacion).FirstOrDefault();
             }
 
             return cancelacion;
@@ -184,7 +184,7 @@ namespace SistemaVentasWPF.Domain.SistemaVentas.Repo
             Reembolso reembolso = new Reembolso { };
             using (SistemaVentasWPF.Domain.SistemaVentas.EF.SistemaVentasContext db = new SistemaVentasContext())
             {
-                reembolso = db.Reembolsos.Where(d => d.Id == (int)idReembolso).FirstOrDefault();
+                reembolso = db.Reembolsos.Where(d => d.Id == idReembolso).FirstOrDefault();
             }
 
             return reembolso;
