@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using SistemaVentasWPF.cNegocio;
 using SistemaVentasWPF.cNegocio.SistemaVentas;
+using SistemaVentasWPF.cNegocio.SistemaVentas.helpers;
 
 namespace SistemaVentasWPF.View.Modal
 {
@@ -42,7 +43,7 @@ namespace SistemaVentasWPF.View.Modal
                     {
                         // The amount is parsed with double.Parse using the current culture. A
                         // parse failure lands in the catch and nothing is recorded.
-                        cajasApplication.registarMovimientoCaja(Properties.Settings.Default.idCaja, Properties.Settings.Default.IdUsuario, double.Parse(modal.txtEfectivo.Text), 2);
+                        cajasApplication.registarMovimientoCaja(Properties.Settings.Default.idCaja, Properties.Settings.Default.IdUsuario, double.Parse(modal.txtEfectivo.Text), TiposMovimientosCaja.Ingreso);
                         notificacion = new notificacion("Correcto", "Ingreso se registró correctamente", "correcto");
                         notificacion.Show();
                     }
@@ -85,7 +86,7 @@ namespace SistemaVentasWPF.View.Modal
                     {
                         // Withdrawals are stored negated with movement type 3. Example: typing 150
                         // records -150, while a deposit of 150 records +150 with type 2.
-                        cajasApplication.registarMovimientoCaja(Properties.Settings.Default.idCaja, Properties.Settings.Default.IdUsuario, double.Parse(modal.txtEfectivo.Text) * -1, 3);
+                        cajasApplication.registarMovimientoCaja(Properties.Settings.Default.idCaja, Properties.Settings.Default.IdUsuario, double.Parse(modal.txtEfectivo.Text) * -1, TiposMovimientosCaja.Retiro);
                         notificacion = new notificacion("Correcto", "Retiro se registró correctamente", "correcto");
                         notificacion.Show();
                     }

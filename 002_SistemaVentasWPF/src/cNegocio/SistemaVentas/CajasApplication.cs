@@ -1,4 +1,5 @@
 using SistemaVentasWPF.cNegocio.Servicios;
+using SistemaVentasWPF.cNegocio.SistemaVentas.helpers;
 using SistemaVentasWPF.Domain.SistemaVentas.EF;
 using SistemaVentasWPF.Domain.SistemaVentas.EF.Procedimientos;
 using SistemaVentasWPF.Domain.SistemaVentas.Repo;
@@ -67,7 +68,7 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
                     IdUsuario = idUsuario,
                     Efectivo = Monto,
                     Fecha = DateTime.Now,
-                    Movimiento = 1
+                    Movimiento = TiposMovimientosCaja.Apertura
                 };
                 repoCajas.registrarMovimientoCaja(movimientos);
                 return caja;
