@@ -187,24 +187,24 @@ namespace SistemaVentasWPF.View
 
                     int fila = 2;
                     // Exports the full loaded list, not the search results shown in dtg.
-                    foreach (Producto temp in vmProductos.Productos)
+                    foreach (Producto producto in vmProductos.Productos)
                     {
-                        sl.SetCellValue(fila, 1, temp.IdProducto);
-                        sl.SetCellValue(fila, 2, temp.Nombre);
-                        sl.SetCellValue(fila, 3, temp.Descripcion);
-                        sl.SetCellValue(fila, 4, temp.Marca);
-                        sl.SetCellValue(fila, 5, temp.Precio);
-                        sl.SetCellValue(fila, 6, temp.Existencia);
+                        sl.SetCellValue(fila, 1, producto.IdProducto);
+                        sl.SetCellValue(fila, 2, producto.Nombre);
+                        sl.SetCellValue(fila, 3, producto.Descripcion);
+                        sl.SetCellValue(fila, 4, producto.Marca);
+                        sl.SetCellValue(fila, 5, producto.Precio);
+                        sl.SetCellValue(fila, 6, producto.Existencia);
                         // A product with no value in these nullable fields exports 0 or false.
-                        sl.SetCellValue(fila, 7, (double)temp.Costo.GetValueOrDefault());
-                        sl.SetCellValue(fila, 8, temp.Inventario.GetValueOrDefault());
-                        sl.SetCellValue(fila, 9, temp.Gramaje.GetValueOrDefault());
-                        sl.SetCellValue(fila, 10, temp.Caducidades);
-                        sl.SetCellValue(fila, 11, temp.InventarioMax.GetValueOrDefault());
-                        sl.SetCellValue(fila, 12, temp.InventarioMin.GetValueOrDefault());
-                        sl.SetCellValue(fila, 13, temp.VentaIndividual.GetValueOrDefault());
-                        sl.SetCellValue(fila, 14, temp.ProductoSecundario);
-                        sl.SetCellValue(fila, 15, temp.VentaNegativa.GetValueOrDefault());
+                        sl.SetCellValue(fila, 7, producto.Costo.GetValueOrDefault());
+                        sl.SetCellValue(fila, 8, producto.Inventario.GetValueOrDefault());
+                        sl.SetCellValue(fila, 9, producto.Gramaje.GetValueOrDefault());
+                        sl.SetCellValue(fila, 10, producto.Caducidades);
+                        sl.SetCellValue(fila, 11, producto.InventarioMax.GetValueOrDefault());
+                        sl.SetCellValue(fila, 12, producto.InventarioMin.GetValueOrDefault());
+                        sl.SetCellValue(fila, 13, producto.VentaIndividual.GetValueOrDefault());
+                        sl.SetCellValue(fila, 14, producto.ProductoSecundario);
+                        sl.SetCellValue(fila, 15, producto.VentaNegativa.GetValueOrDefault());
                         fila++;
                     }
 

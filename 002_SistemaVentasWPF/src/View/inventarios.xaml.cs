@@ -274,13 +274,13 @@ namespace SistemaVentasWPF.View
                     }
                     int filas = 2;
                     // The export writes the full inventory list, not the current search result.
-                    foreach (var skin in vmProductos.Productos)
+                    foreach (var producto in vmProductos.Productos)
                     {
-                        sl.SetCellValue(filas, 1, skin.IdProducto);
-                        sl.SetCellValue(filas, 2, skin.Nombre);
-                        sl.SetCellValue(filas, 3, skin.Precio);
-                        sl.SetCellValue(filas, 4, (double)skin.Costo.Value);
-                        sl.SetCellValue(filas, 5, skin.Existencia);
+                        sl.SetCellValue(filas, 1, producto.IdProducto);
+                        sl.SetCellValue(filas, 2, producto.Nombre);
+                        sl.SetCellValue(filas, 3, producto.Precio);
+                        sl.SetCellValue(filas, 4, producto.Costo.Value);
+                        sl.SetCellValue(filas, 5, producto.Existencia);
                         // The Conteo and Comentarios cells get blank text for the physical count
                         // to be written on the printed sheet.
                         sl.SetCellValue(filas, 6, "        ");

@@ -9,7 +9,7 @@ namespace SistemaVentasWPF.View.ReportesImpresion
     /// </summary>
     public partial class ProductosConPocaExistencia : Window
     {
-        vmReportePorCaducar vm = new vmReportePorCaducar();
+        vmReporteProductosConPocaExistencia vm = new vmReporteProductosConPocaExistencia();
         public ProductosConPocaExistencia()
         {
             InitializeComponent();

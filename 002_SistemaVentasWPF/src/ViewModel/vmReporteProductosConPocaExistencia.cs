@@ -6,7 +6,7 @@ using SistemaVentasWPF.Domain.SistemaVentas.EF;
 
 namespace SistemaVentasWPF.ViewModel
 {
-    public class vmReportePorCaducar:ObservableBase
+    public class vmReporteProductosConPocaExistencia:ObservableBase
     {
         private List<Producto> productosPocaExistencia, productosResultado;
         private int pagina, paginaMostrar, total;
