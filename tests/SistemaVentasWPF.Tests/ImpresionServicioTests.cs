@@ -13,7 +13,7 @@ using Xunit;
 namespace SistemaVentasWPF.Tests
 {
     /// <summary>
-    /// The four printing jobs as the program runs them, through ImpresionServicio and the
+    /// The four prints as the program runs them, through ImpresionServicio and the
     /// station's settings: the ticket and the order note print to their file, the summary and the
     /// close-out go to the default printer (a CUPS queue here).
     /// </summary>

@@ -8,8 +8,8 @@ using Xunit;
 namespace SistemaVentasWPF.Tests
 {
     /// <summary>
-    /// The rules behind the forms of the catalogue and payment jobs, reached through the view
-    /// models the forms bind: each form reports its first failing rule.
+    /// The rules behind the catalogue and payment forms, reached through the view models the
+    /// forms bind: each form reports its first failing rule.
     /// </summary>
     public class ValidacionesFormulariosTests
     {
