@@ -407,7 +407,6 @@ namespace SistemaVentasWPF.View
             {
                 return;
             }
-            VentanaEmergenteVentas popup = new VentanaEmergenteVentas(new Productos(), "Productos", 910, 620);
             switch (btn.Name)
             {
                 case "btnReemCancelacion":

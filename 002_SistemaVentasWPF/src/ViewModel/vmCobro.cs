@@ -154,11 +154,9 @@ namespace SistemaVentasWPF.ViewModel
         /// </summary>
         private void actualizarCambio()
         {
-            double montoPago = 0;
-
             // Change is computed before the clamps below, so it uses the amounts as entered; the
             // clamping setters then call this method again and it is recomputed.
-            montoPago = Efectivo + Tarjeta + Transferencia + Puntos;
+            double montoPago = Efectivo + Tarjeta + Transferencia + Puntos;
             Cambio = montoPago - Venta;
 
             // Card or transfer alone may not exceed the sale; when one does, it takes the whole
@@ -197,7 +195,7 @@ namespace SistemaVentasWPF.ViewModel
         /// </summary>
         public async void BuscarCliente()
         {
-            var _cliente = new Cliente();
+            Cliente _cliente;
             var mgTelefono = new ModalGenerico("Celular", true, "Buscar cliente", 350, 150, string.Empty);
 
             if (mgTelefono.ShowDialog().Value)

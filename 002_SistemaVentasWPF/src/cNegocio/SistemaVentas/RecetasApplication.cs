@@ -32,7 +32,7 @@ namespace SistemaVentasWPF.cNegocio.SistemaVentas
         /// </summary>
         public Receta nuevaReceta(Receta nReceta)
         {
-            Receta receta = new Receta();
+            Receta receta;
             Producto producto = repProductos.getProducto(nReceta.IdProducto);
             Receta recetaProducto = repoRecetas.GetRecetaporIdProducto(nReceta.IdProducto);
             if (producto == null && recetaProducto == null)
